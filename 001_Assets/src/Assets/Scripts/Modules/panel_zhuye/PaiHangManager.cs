@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PaiHangManager : MonoBehaviour {
+	public PaiHangManager()
+	{
+	}
+
+	public static void init()
+	{
+	}
+}

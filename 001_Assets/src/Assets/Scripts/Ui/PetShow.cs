@@ -1,0 +1,7 @@
+using UnityEngine;
+public class PetShow : MonoBehaviour{
+	OnePetInfo biginfo;
+	public void init(OnePetInfo _biginfo){
+		biginfo=_biginfo;
+	}
+}

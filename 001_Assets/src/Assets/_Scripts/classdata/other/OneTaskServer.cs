@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class NumGoods {
+		
+	public  int item_id;
+	public  int item_num;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Message;
+
+public class OneTime : MonoBehaviour
+{
+    public void init()
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+public class ItemTypeInfo
+{
+
+	 	
+	public ItemTypeInfo()
+	{
+	}
+	
+}
