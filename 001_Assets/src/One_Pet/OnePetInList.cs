@@ -18,7 +18,7 @@ public class OnePetInList : MonoBehaviour
 		private bool lockbool = false;
 		private int pet_level;
 	
-		public void init (OnePetInfo _biginfo, int _show_mode, int index)
+		public void init (OnePetInfo _biginfo, int _show_mode, int index = 0)
 		{
 				this.biginfo = _biginfo;
 				this.pet_level = biginfo.data.pet_level;

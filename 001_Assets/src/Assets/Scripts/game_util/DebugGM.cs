@@ -551,6 +551,7 @@ public class ZhuYeEvent
     /// 定义事件发布
     /// </summary>
     public const string event_tuzi_back_to_zhuye = "event_tuzi_back_to_zhuye";
+    public const string event_levelup = TopuiManager.event_levelup;
 
     public delegate void PublishEventHander(EventBasic ev);
     public event PublishEventHander OnPublish = null;

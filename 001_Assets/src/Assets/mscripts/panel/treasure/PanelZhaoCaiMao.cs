@@ -74,7 +74,7 @@ public class PanelZhaoCaiMao : MonoBehaviour
             ZhaocaimaoInfo zi = ZhaocaimaoInfo.getItem(6001 + today_num);
             if(UserInfoManager.base_info.diamond >= zi.xuyao_zuanshi)
             {
-                PhpManager.request(new cmd_req_7003(LoginProcess.key_id, 5, zi.xuyao_zuanshi));
+                PhpManager.request(new cmd_req_7003(LoginProcess.key_id, 5, zi.xuyao_zuanshi, 0));
             }else{
                 Alert.show_alert_chongzhi("", Error_tipInfo.getItem(1087).tips);
             }

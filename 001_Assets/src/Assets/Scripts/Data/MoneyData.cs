@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MoneyData
+{
+	public int gold;
+	public int diamond;
+}

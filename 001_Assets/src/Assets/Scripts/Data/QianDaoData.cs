@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class QianDaoData
+{
+	public int qd_num;
+}

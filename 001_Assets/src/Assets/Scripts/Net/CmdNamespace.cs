@@ -1,0 +1,7 @@
+// Files import the namespace cmd (using cmd;); nothing in it is used.
+namespace cmd
+{
+	internal class CmdNamespace
+	{
+	}
+}

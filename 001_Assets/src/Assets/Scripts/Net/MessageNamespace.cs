@@ -1,0 +1,7 @@
+// Files import the namespace Message (using Message;); nothing in it is used.
+namespace Message
+{
+	internal class MessageNamespace
+	{
+	}
+}

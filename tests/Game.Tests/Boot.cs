@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the server stand-in once, and boots the game through GameStart on a fresh prefs folder, as Play does.
+public static class Boot
+{
+	public static GameServer server;
+
+	public static void start(string prefs = null)
+	{
+		if (server == null) {
+			server = new GameServer(0).start();
+		}
+		if (prefs == null) {
+			prefs = Path.Combine(Path.GetTempPath(), "game_tests", Guid.NewGuid().ToString("N"));
+		}
+		Directory.CreateDirectory(prefs);
+		Engine.log = TextWriter.Null;
+		Engine.reset(prefs);
+		config.ip_login = server.url;
+		new GameObject("GameStart").AddComponent<GameStart>();
+		Assert.True(Engine.run_until(() => ui("Panel_login/mc_area/mc_areas/one_server0") != null, 10));
+	}
+
+	public static string prefs_folder { get { return Application.persistentDataPath; } }
+
+	// an object under Panel_ui, without creating placeholder children
+	public static GameObject ui(string path)
+	{
+		GameObject root = GameObject.Find("Panel_ui");
+		if (root == null) return null;
+		Transform t = root.transform;
+		foreach (string part in path.Split('/')) {
+			Transform next = null;
+			foreach (Transform c in t) {
+				if (c.name == part) next = c;
+			}
+			if (next == null) return null;
+			t = next;
+		}
+		return t.gameObject;
+	}
+
+	public static bool shown(string path)
+	{
+		GameObject go = ui(path);
+		return go != null && go.activeInHierarchy;
+	}
+
+	public static string label(string path)
+	{
+		GameObject go = ui(path);
+		UILabel[] l = go == null ? new UILabel[0] : go.GetComponents<UILabel>();
+		return l.Length == 0 ? null : l[0].text;
+	}
+
+	public static void click(string path)
+	{
+		GameObject go = ui(path);
+		Assert.True(go != null, "no " + path);
+		Engine.click(go);
+	}
+
+	public static bool wait_for(Func<bool> cond, float seconds = 10)
+	{
+		return Engine.run_until(cond, seconds);
+	}
+}
