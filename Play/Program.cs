@@ -89,6 +89,12 @@ static class Program
 			if (c is UILabel) line += " \"" + ((UILabel)c).text + "\"";
 			if (c is UISprite && !string.IsNullOrEmpty(((UISprite)c).spriteName)) line += " [" + ((UISprite)c).spriteName + "]";
 		}
+		// the screen is 640 x 1136 around Panel_ui's centre: panels slid past it are off screen
+		Vector3 p = t.position - MM.Panel_ui.transform.position;
+		if (Mathf.Abs(p.x) > 700 || Mathf.Abs(p.y) > 700) {
+			Console.WriteLine(line + " (off screen)");
+			return;
+		}
 		Console.WriteLine(line);
 		foreach (Transform c in t) print(c, depth + 1);
 	}

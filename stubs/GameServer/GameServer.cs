@@ -355,7 +355,8 @@ public class GameServer
 		}
 		return new cmd_res_9008 {
 			userdata = refreshed(a).user, zengsong_diamond = extra, chongzhi_xml_id = row.id,
-			chongzhi_datas = new ChongZhiData { user_id = a.base_data.id, charge_amount = row.diamond + "" }
+			chongzhi_datas = new ChongZhiData { user_id = a.base_data.id, uid = req.uid, custom_info = req.custom_info,
+				charge_money = row.chongzhi_money, charge_amount = row.diamond + "" }
 		};
 	}
 

@@ -20,6 +20,11 @@ public static class Boot
 		}
 		Directory.CreateDirectory(prefs);
 		Engine.log = TextWriter.Null;
+		// one process boots the game many times: the game's own relogin clears its managers' state in between
+		GameObject last = GameObject.Find("GameStart");
+		if (last != null) {
+			((GameStart)last.GetComponent("GameStart")).relogin();
+		}
 		Engine.reset(prefs);
 		config.ip_login = server.url;
 		new GameObject("GameStart").AddComponent<GameStart>();
