@@ -6,13 +6,16 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-public class GameServer
+// Each area's commands are methods `cmd_N(cmd_req_N req)` in its own file of this partial class; answer() finds them.
+public partial class GameServer
 {
 	public const int err_short = 100, err_name_taken = 101, err_wrong_login = 102, err_bad_name = 110, err_unknown_guid = 111;
 	public const int err_unknown_user = 99, err_refused = 104;
@@ -191,7 +194,15 @@ public class GameServer
 		case 7001: return new cmd_res_7001 { daily_data = daily(user(((cmd_req_7001)req).user_id)) };
 		case 9008: return billing((cmd_req_9008)req);
 		}
-		throw new Refused(err_refused);
+		MethodInfo m = GetType().GetMethod("cmd_" + cmdid, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		if (m == null) throw new Refused(err_refused);
+		try {
+			return (CMD_RES_BASIC)m.Invoke(this, new object[] { req });
+		}
+		catch (TargetInvocationException e) {
+			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			throw;
+		}
 	}
 
 	public long now()
@@ -369,8 +380,8 @@ public class GameServer
 	}
 }
 
-// One player's state on the server (only what the commands need).
-public class ServerAccount
+// One player's state on the server (only what the commands need); each area's file adds the fields its commands keep.
+public partial class ServerAccount
 {
 	public UserBaseData base_data;                      // id, guid, name (login, "" for a guest), pwd (md5 as sent), sex
 	public UserData user;                               // what 1006 sends: money, exp, tili, vip, zhengxing, xinshou ...

@@ -31,6 +31,24 @@ public static class Boot
 		Assert.True(Engine.run_until(() => ui("Panel_login/mc_area/mc_areas/one_server0") != null, 10));
 	}
 
+	// every guide step the tree checks: an account that holds them all meets no guide
+	public const string guide_done = "0,4005101,4005107,4005109,4005110,4005111,4005114,4005115,4005116,4005117,4005118,4005119,4005120,4005121,4005123,4005124,4005127,4005130,4005131,4005132,4005133,4005134,4005136,4005138,4005139,4005140";
+
+	// boots, makes a guest account past the guide, lets setup change its server state, and enters the main city
+	public static ServerAccount enter_city(Action<ServerAccount> setup = null)
+	{
+		start();
+		click("Panel_login/mc_quick/btn_reg_quick");
+		Assert.True(wait_for(() => shown("Panel_login/btn_enter")));
+		ServerAccount account = server.account(LoginProcess.key_id);
+		account.user.xinshou = guide_done;
+		if (setup != null) setup(account);
+		click("Panel_login/btn_enter");
+		Assert.True(wait_for(() => shown("Panel_zhu_jie_mian") && shown("Panel_topui") && ui("Panel_loading_empty") == null));
+		Engine.run(1);
+		return account;
+	}
+
 	public static string prefs_folder { get { return Application.persistentDataPath; } }
 
 	// an object under Panel_ui, without creating placeholder children
