@@ -142,7 +142,7 @@ public partial class GameServer
 		ctx.Response.OutputStream.Write(body, 0, body.Length);
 	}
 
-	class Refused : Exception
+	public class Refused : Exception
 	{
 		public int code;
 		public Refused(int code) { this.code = code; }
@@ -333,6 +333,56 @@ public partial class GameServer
 			if (kv.Value > 0) list.Add(new NumGoods { item_id = kv.Key, item_num = kv.Value });
 		}
 		return list;
+	}
+
+	// what a reward gives, read as the client's get_reward reads it: 1 diamonds, 2 gold, 3 exp, 4 stamina, others to the bag
+	public void give(ServerAccount a, int item_id, int num)
+	{
+		if (item_id == 1) a.user.diamond += num;
+		else if (item_id == UserInfoManager.gold_id) a.user.gold += num;
+		else if (item_id == 3) {
+			a.user.exp += num;
+			a.user.user_level = level(a);
+		}
+		else if (item_id == 4) a.user.tili += num;
+		else a.bag[item_id] = have(a, item_id) + num;
+	}
+
+	public void give(ServerAccount a, List<NumGoods> goods)
+	{
+		foreach (NumGoods g in goods) give(a, g.item_id, g.item_num);
+	}
+
+	public int have(ServerAccount a, int item_id)
+	{
+		if (item_id == 1) return a.user.diamond;
+		if (item_id == UserInfoManager.gold_id) return a.user.gold;
+		int n;
+		a.bag.TryGetValue(item_id, out n);
+		return n;
+	}
+
+	// takes num of an id (money or item), or refuses with code (an Error_tip id the client shows) when there is too little
+	public void take(ServerAccount a, int item_id, int num, int code)
+	{
+		if (num < 0 || have(a, item_id) < num) throw new Refused(code);
+		give(a, item_id, -num);
+	}
+
+	public static MoneyData money(ServerAccount a)
+	{
+		return new MoneyData { gold = a.user.gold, diamond = a.user.diamond };
+	}
+
+	// "id,n;id,n" as the tables write a list of goods
+	public static List<NumGoods> goods(string list)
+	{
+		List<NumGoods> ret = new List<NumGoods>();
+		foreach (string one in (list ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries)) {
+			string[] f = one.Split(',');
+			ret.Add(new NumGoods { item_id = int.Parse(f[0]), item_num = f.Length > 1 ? int.Parse(f[1]) : 1 });
+		}
+		return ret;
 	}
 
 	int add_xinshou(cmd_req_1031 req)
