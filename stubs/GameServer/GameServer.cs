@@ -92,10 +92,16 @@ public partial class GameServer
 		Role_expInfo.getItems();
 		Pet_baseInfo.getItems();
 		VipInfo.getItems();
+		YoujianInfo.getItems();
 		string chongzhi = Path.Combine(server_id_dir, "xml", "chongwu_xml", "chongzhi.xml");
 		if (File.Exists(chongzhi)) {
 			ChongzhiInfo.init(File.ReadAllText(chongzhi));
 			ChongzhiInfo.init_bool = true;
+		}
+		string shangdian = Path.Combine(server_id_dir, "xml", "chongwu_xml", "shangdian.xml");
+		if (File.Exists(shangdian)) {
+			ShangdianInfo.init(File.ReadAllText(shangdian));
+			ShangdianInfo.init_bool = true;
 		}
 	}
 
@@ -385,6 +391,35 @@ public partial class GameServer
 		return ret;
 	}
 
+	// the formation "p,p,p,p,p" (pet_base ids by type, 0 for none) as the client saves it
+	CMD_RES_BASIC cmd_1014(cmd_req_1014 req)
+	{
+		user(req.user_id).user.zhengxing = req.zhengxing;
+		return new cmd_res_1014();
+	}
+
+	// buy item_num of a shop item (keys, skill books): its shangdian row's price for each, in that row's money
+	CMD_RES_BASIC cmd_5005(cmd_req_5005 req)
+	{
+		ServerAccount a = user(req.user_id);
+		ShangdianInfo row = ShangdianInfo.getItems().Find(r => r.res_id == req.item_id);
+		if (row == null || req.item_num <= 0) throw new Refused(1160);
+		take(a, row.money_type, row.money_num * req.item_num, row.money_type == 1 ? 1087 : 1150);
+		give(a, req.item_id, req.item_num);
+		return new cmd_res_5005 { buy_good = new NumGoods { item_id = req.item_id, item_num = req.item_num }, money_data = money(a) };
+	}
+
+	// a mail into the account's box from its YoujianInfo row (the gift code, the boss ranking); claimed with 1023
+	public MailData send_mail(ServerAccount a, int youjian_id, string reward = null)
+	{
+		YoujianInfo row = YoujianInfo.getItem(youjian_id);
+		MailData m = new MailData { id = a.mails.Count == 0 ? 1 : a.mails[a.mails.Count - 1].id + 1, mail_id = youjian_id,
+			mail_time = (int)now(), title = row.title, sender = row.sender, content = row.content,
+			reward = reward ?? row.reward, mail_type = row.mail_type };
+		a.mails.Add(m);
+		return m;
+	}
+
 	int add_xinshou(cmd_req_1031 req)
 	{
 		ServerAccount a = user(req.user_id);
@@ -441,4 +476,5 @@ public partial class ServerAccount
 	public DailyData daily;
 	public long tili_time;                              // when the stamina clock last ticked (unix seconds)
 	public int qiandao_day;                             // day (yyyymmdd) of the last sign-in
+	public List<MailData> mails = new List<MailData>();  // the mail box, oldest first
 }
