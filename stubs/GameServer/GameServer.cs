@@ -456,6 +456,18 @@ public partial class GameServer
 		};
 	}
 
+	// the console's `set USER_ID FIELD VALUE`: one UserData field of an account, as a test sets server state
+	public string set_user(int id, string field, string value)
+	{
+		lock (this) {
+			ServerAccount a = account(id);
+			FieldInfo f = typeof(UserData).GetField(field);
+			if (a == null || f == null) return "no account " + id + " or no field " + field;
+			f.SetValue(a.user, Convert.ChangeType(value, f.FieldType));
+			return "account " + id + ": " + field + " = " + value;
+		}
+	}
+
 	// the only way an order becomes paid: a test's own call
 	public void mark_paid(int user_id, int chongzhi_xml_id)
 	{

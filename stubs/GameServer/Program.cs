@@ -1,4 +1,5 @@
 // Stand-in for the game's PHP server (see GameServer.cs): `dotnet run --project stubs/GameServer -- PORT [WEBROOT]`.
+// On its console, `set USER_ID FIELD VALUE` sets one field of an account's UserData (as the tests set server state).
 using System;
 using System.Threading;
 
@@ -12,6 +13,11 @@ static class Program
 		ManualResetEvent quit = new ManualResetEvent(false);
 		Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
 		AppDomain.CurrentDomain.ProcessExit += (s, e) => quit.Set();
+		string line;
+		while ((line = Console.ReadLine()) != null) {
+			string[] w = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 4 && w[0] == "set") Console.WriteLine(server.set_user(int.Parse(w[1]), w[2], w[3]));
+		}
 		quit.WaitOne();
 		server.stop();
 	}
