@@ -409,6 +409,12 @@ public partial class GameServer
 		return new cmd_res_5005 { buy_good = new NumGoods { item_id = req.item_id, item_num = req.item_num }, money_data = money(a) };
 	}
 
+	// the gathering data (levels, steps, the last round's time): the entrance, the bag and the tasks read it
+	CMD_RES_BASIC cmd_2001(cmd_req_2001 req)
+	{
+		return new cmd_res_2001 { data = user(req.user_id).caiji };
+	}
+
 	// a mail into the account's box from its YoujianInfo row (the gift code, the boss ranking); claimed with 1023
 	public MailData send_mail(ServerAccount a, int youjian_id, string reward = null)
 	{
@@ -489,4 +495,5 @@ public partial class ServerAccount
 	public long tili_time;                              // when the stamina clock last ticked (unix seconds)
 	public int qiandao_day;                             // day (yyyymmdd) of the last sign-in
 	public List<MailData> mails = new List<MailData>();  // the mail box, oldest first
+	public CaijiData caiji = new CaijiData { food1_level = 1, food2_level = 1, food3_level = 1, wood_level = 1, egg_level = 1 };
 }
