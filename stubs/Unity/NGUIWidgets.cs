@@ -117,13 +117,24 @@ public class UIScrollView : MonoBehaviour
 {
 	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
 	public Movement movement = Movement.Horizontal;
-	// nothing scrolls here: the content stays where it was laid out
+	// nothing springs back here: the content stays where it was laid out or dragged to
 	public void ResetPosition() { }
+
+	// NGUI's MoveRelative: the panel's content moves by the drag along its movement, its clip window the other way
+	public void Drag(Vector2 delta)
+	{
+		Vector3 d = new Vector3(movement == Movement.Vertical ? 0 : delta.x, movement == Movement.Horizontal ? 0 : delta.y, 0);
+		transform.localPosition += d;
+		UIPanel panel = GetComponent<UIPanel>();
+		if (panel != null) panel.clipOffset -= new Vector2(d.x, d.y);
+	}
 }
 
+// a drag on the object scrolls its scroll view
 public class UIDragScrollView : MonoBehaviour
 {
 	public UIScrollView scrollView;
+	void OnDrag(Vector2 delta) { if (scrollView) scrollView.Drag(delta); }
 }
 
 // Plays the atlas frames namePrefix..; the atlas is a placeholder, so an animation has `frames` frames (default 8).

@@ -139,11 +139,7 @@ public class PanelSocial : MonoBehaviour
 			Transform go=panel_list.Find(cr3.zan_user_id+string.Empty);
 			if(go!=null)
 			{
-				PreOneZan preone=(PreOneZan)go.GetComponent("PreOneZan");
-				if(preone!=null)
-				{
-					preone.update_zan();
-				}
+				go.SendMessage("update_zan");
 			}
 
 			break;
@@ -173,7 +169,7 @@ public class PanelSocial : MonoBehaviour
 	{
 
 
-		UIUtil.destroyChildren(panel_list);
+		clear_list();
 
 		int max=chongzhi_arr.Count;
 		print(max+"==");
@@ -196,7 +192,7 @@ public class PanelSocial : MonoBehaviour
 	{
 		
 		
-		UIUtil.destroyChildren(panel_list);
+		clear_list();
 		
 		int max=farest_arr.Count;
 		print(max+"==");
@@ -220,7 +216,7 @@ public class PanelSocial : MonoBehaviour
 	{
 		
 		
-		UIUtil.destroyChildren(panel_list);
+		clear_list();
 		
 		int max=zhanli_arr.Count;
 		print(max+"==");
@@ -243,7 +239,7 @@ public class PanelSocial : MonoBehaviour
 	private IEnumerator init()
 	{
 
-		UIUtil.destroyChildren(panel_list);
+		clear_list();
 
 		int max=zan_arr.Count;
 
@@ -261,6 +257,18 @@ public class PanelSocial : MonoBehaviour
 			yield return 0;
 		}
 		yield return 0;
+	}
+
+	//the rows go, the drag background mc_box stays
+	private void clear_list()
+	{
+		foreach(Transform t in panel_list)
+		{
+			if(t.name!="mc_box")
+			{
+				Destroy(t.gameObject);
+			}
+		}
 	}
 
 	private ZanData get_data_by_id(int user_id)

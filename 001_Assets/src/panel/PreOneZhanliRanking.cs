@@ -41,6 +41,12 @@ public class PreOneZhanliRanking : MonoBehaviour
 		user_id=data.id;
 	}
 
+	public void update_zan()
+	{
+		zandata.zan++;
+		UIUtil.showTxt(transform.Find("icon_zan").Find("txt_num").gameObject,"x"+zandata.zan);
+	}
+
 	private void click_zan(GameObject go)
 	{
 		NGUITools.SetActive(go,false);

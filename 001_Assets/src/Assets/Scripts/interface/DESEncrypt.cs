@@ -11,7 +11,7 @@ public class DESEncrypt
     /// <summary>key秘钥, 位数不能小于8位
     /// 
     /// </summary>
-    private static string key = "mykey";
+    private static string key = "mykey123";
 
     /// <summary> 加密字符串
     /// 

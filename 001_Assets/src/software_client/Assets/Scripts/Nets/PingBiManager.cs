@@ -78,9 +78,8 @@ public class TrieTree
 			var current = this;
 			char item = text [i];
 			if (current.Children.ContainsKey (item)) {
-				current = current.Children [item];
 				j = 0;
-				for (int k = i + 1; k < text.Length; k++) {
+				for (int k = i; k < text.Length; k++) {
 					if (current.Children.ContainsKey (text [k])) {
 						current = current.Children [text [k]];
 						j = 0;
@@ -94,7 +93,7 @@ public class TrieTree
 					if (current.End) {
 						var length = k + 1 - i;
 						text = text.Replace (text.Substring (i, length), string.Empty.PadLeft (length, '*'));
-						i += length;
+						i += length - 1;
 						break;
 
 					}
