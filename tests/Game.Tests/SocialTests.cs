@@ -34,6 +34,8 @@ public class SocialTests
 		x.user.exp = exp;
 		x.user.diamond_chongzhi = chongzhi;
 		x.fuben.Add(new FubenData { user_id = x.base_data.id, chap_id = 1, stars_string = "6500001,3;" + battle + ",1" });
+		// a trial chapter's battles are not dungeon progress
+		if (x == mine) x.fuben.Add(new FubenData { user_id = x.base_data.id, chap_id = 10001, stars_string = "6510104,3" });
 		return x;
 	}
 
