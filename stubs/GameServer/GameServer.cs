@@ -441,7 +441,8 @@ public partial class GameServer
 	}
 
 	// The recharge check: an order counts only after a test's mark_paid; it then credits ChongzhiInfo.diamond (plus
-	// zengsong_diamond the first time that id is bought), adds to diamond_chongzhi, and sets vip by VipInfo.yc_zuanshi.
+	// zengsong_diamond the first time that id is bought), adds to diamond_chongzhi, sets vip by VipInfo.yc_zuanshi, and
+	// mails the first charge's gift (YoujianInfo 8050009) and, for order 403, the value pack's (8050012).
 	CMD_RES_BASIC billing(cmd_req_9008 req)
 	{
 		ServerAccount a = user(req.user_id);
@@ -451,6 +452,8 @@ public partial class GameServer
 		int extra = first ? row.zengsong_diamond : 0;
 		a.user.diamond += row.diamond + extra;
 		a.user.diamond_chongzhi += row.diamond;
+		if (a.user.chongzhi == "") send_mail(a, 8050009);   // the first charge's gift (ShouChong shows it)
+		if (first && row.id == 403) send_mail(a, 8050012);  // the value pack's (ShouChongLiBao pays 403)
 		if (first) a.user.chongzhi = a.user.chongzhi == "" ? row.id + "" : a.user.chongzhi + "," + row.id;
 		for (int v = 0; VipInfo.getItem(4001 + v) != null && VipInfo.getItem(4001 + v).yc_zuanshi <= a.user.diamond_chongzhi; v++) {
 			a.user.vip = Math.Max(a.user.vip, v);

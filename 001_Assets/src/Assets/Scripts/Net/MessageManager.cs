@@ -447,6 +447,7 @@ public class cmd_res_1031:CMD_RES_BASIC
 public class cmd_res_1032:CMD_RES_BASIC
 {
     public PetData petdata;
+    public NumGoods numgoods;
     public cmd_res_1032()
     {
         cmdid = 1032;

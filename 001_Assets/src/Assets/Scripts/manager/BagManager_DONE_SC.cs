@@ -89,6 +89,10 @@ public class BagManager : MonoBehaviour {
 			case 1012:
 				res_1012(cmd);
 				break;
+			case 1032:
+				change_item_num((cmd as cmd_res_1032).numgoods.item_id, (cmd as cmd_res_1032).numgoods.item_num);
+				EventPublisher.owner.publish(new EventData(event_reshow_bag,null));
+				break;
 			case 2001:
 				caijidata =((cmd_res_2001)cmd).data;
 				break;
@@ -503,6 +507,7 @@ public class BagManager : MonoBehaviour {
 	//获得相应类型的物品
 	public static List<NumGoods> get_goods_by_type(int type)
 	{
+		List<NumGoods> bag_goods = get_items();
 		List<NumGoods> arr = new List<NumGoods>();
 		int len = bag_goods.Count;
 		for(int i=0;i<len ;i++)

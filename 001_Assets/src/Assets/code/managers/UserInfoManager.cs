@@ -183,6 +183,10 @@ public class UserInfoManager : MonoBehaviour {
 		case CMD_BASIC.cmd_RES_CHANGE_ZHENGXING:
 			res_1013(cmd);
 			break;
+
+		case 1032:
+			add_pet_info((cmd as cmd_res_1032).petdata);
+			break;
 		
 		case CMD_BASIC.cmd_RES_ADD_PET:
 			res_1008(cmd);

@@ -73,6 +73,7 @@ public class DailyManager:MonoBehaviour
 		else {
 			dailydata = new DailyData ();
 		}
+		ShopManager.show_tuzi = UserInfoManager.base_info.vip >= config.tuzi_min_vip_level;
 		//显示系统提示消息
 		xmlLoader.show_init_bool ();
 		//影藏空白背景

@@ -228,7 +228,7 @@ public class PayManager : MonoBehaviour {
 
 	public static bool enough_diamond(int gold)
 	{
-		bool enough = UserInfoManager.base_info.gold >= gold;
+		bool enough = UserInfoManager.base_info.diamond >= gold;
 		return enough;
 	}
 }

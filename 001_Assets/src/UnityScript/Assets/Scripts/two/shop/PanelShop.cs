@@ -137,7 +137,7 @@ public class PanelShop : MonoBehaviour
 
     void show_shop()
     {
-        shop_arr = ShangdianInfo.getItems();
+        shop_arr = ShangdianInfo.getItems().FindAll(r => r.type == ShopManager.shop_id);
         StartCoroutine(show_content());
 
         init_panel_size();
