@@ -88,6 +88,7 @@ static class Program
 		foreach (Component c in t.gameObject.GetComponents<Component>()) {
 			if (c is UILabel) line += " \"" + ((UILabel)c).text + "\"";
 			if (c is UISprite && !string.IsNullOrEmpty(((UISprite)c).spriteName)) line += " [" + ((UISprite)c).spriteName + "]";
+			if (c is UITexture && ((UITexture)c).material != null && ((UITexture)c).material.mainTexture != null) line += " <" + ((UITexture)c).material.mainTexture.name + ">";
 		}
 		// the screen is 640 x 1136 around Panel_ui's centre: panels slid past it are off screen
 		Vector3 p = t.position - MM.Panel_ui.transform.position;

@@ -1,5 +1,6 @@
 // Stand-in for the game's PHP server (see GameServer.cs): `dotnet run --project stubs/GameServer -- PORT [WEBROOT]`.
-// On its console, `set USER_ID FIELD VALUE` sets one field of an account's UserData (as the tests set server state).
+// On its console, `set USER_ID FIELD VALUE` sets one field of an account's UserData (as the tests set server state),
+// `mail USER_ID YOUJIAN_ID` sends a mail from a YoujianInfo row, `daily USER_ID FIELD VALUE` sets a DailyData counter.
 using System;
 using System.Threading;
 
@@ -17,6 +18,8 @@ static class Program
 		while ((line = Console.ReadLine()) != null) {
 			string[] w = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 4 && w[0] == "set") Console.WriteLine(server.set_user(int.Parse(w[1]), w[2], w[3]));
+			if (w.Length == 3 && w[0] == "mail") Console.WriteLine(server.console_mail(int.Parse(w[1]), int.Parse(w[2])));
+			if (w.Length == 4 && w[0] == "daily") Console.WriteLine(server.console_daily(int.Parse(w[1]), w[2], w[3]));
 		}
 		quit.WaitOne();
 		server.stop();

@@ -12,7 +12,7 @@ namespace UnityEngine
 		static Dictionary<string, Object> cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 		static List<string[]> table;   // { prefab path, child path or "", scripts }
 		// untyped loads under these folders are art, not prefabs
-		static readonly string[][] art = { new[] { "snd/", "AudioClip" }, new[] { "pet/icon/", "Texture2D" } };
+		static readonly string[][] art = { new[] { "snd/", "AudioClip" }, new[] { "pet/icon/", "Texture2D" }, new[] { "resource_svn/", "Texture2D" } };
 
 		internal static void clear() { cache.Clear(); table = null; }
 

@@ -37,6 +37,8 @@ public class MailManager : MonoBehaviour{
             break;
             case 1022:
 
+                OtherEvent.owner.publish(new EventData("event_mail_data_loaded"));
+                RedEvent.owner.publish(new EventData("event_mail_chuli"));
             break;
             case 1023:
                 //领取获得奖励
@@ -134,6 +136,7 @@ public class PanelMail : MonoBehaviour {
             one.transform.parent = panel_goods;
             one.transform.localPosition = new Vector3(0,-c*150-95,0);
             one.transform.localScale = Vector3.one;
+            one.name = MailManager.maildatas[c].id + "";
             one.AddComponent<UIDragScrollView>();
             PreOneMail one_c = one.GetComponent("PreOneMail") as PreOneMail;
             one_c.init(MailManager.maildatas[c]);
