@@ -462,12 +462,15 @@ public partial class GameServer
 		};
 	}
 
-	// the console's `set USER_ID FIELD VALUE`: one UserData field of an account, as a test sets server state
+	// the console's `set USER_ID FIELD VALUE`: one UserData field of an account, as a test sets server state (or an
+	// area's own `set_FIELD(account, value)`, e.g. Fuben.cs's stars)
 	public string set_user(int id, string field, string value)
 	{
 		lock (this) {
 			ServerAccount a = account(id);
 			FieldInfo f = typeof(UserData).GetField(field);
+			MethodInfo area = GetType().GetMethod("set_" + field, BindingFlags.Instance | BindingFlags.NonPublic);
+			if (a != null && f == null && area != null) return (string)area.Invoke(this, new object[] { a, value });
 			if (a == null || f == null) return "no account " + id + " or no field " + field;
 			f.SetValue(a.user, Convert.ChangeType(value, f.FieldType));
 			return "account " + id + ": " + field + " = " + value;

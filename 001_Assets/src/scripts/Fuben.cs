@@ -51,6 +51,7 @@ public class Fuben:MonoBehaviour
 		
 		chap_id=_chap_id;
 		jingying=_jingying;
+		hardmode=jingying==1;
 		
 		
 		

@@ -143,7 +143,7 @@ public class FubenNext : MonoBehaviour {
         load_goods();
         star = FubenManager.get_star_by_battleid(FubenManager.current_select_id);
         init_star();
-        UIUtil.showTxt(mc_other.Find("mc_tili").Find("txt_tili").gameObject, 6);
+        UIUtil.showTxt(mc_other.Find("mc_tili").Find("txt_tili").gameObject, battleinfo.jingying == 1 ? FubenManager.hard_mode_tili_cost : FubenManager.normal_mode_tili_cost);
         if (UserInfoManager.base_info.user_level > 2 && battleinfo.chap_id == 1 && star > 0 && XinShouYinDaoManager.is_need_yindao_new(4005138)) {
             XinShouYinDaoManager.show(4005138);
             XinShouYinDaoManager.show_yuan(mc_saodang.Find("btn_saodang").position, true, 100, 100);
@@ -233,7 +233,7 @@ public class FubenNext : MonoBehaviour {
             return;
         }
         if (UserInfoManager.get_pets_num() > 0) {
-            int demand_tili = 6;
+            int demand_tili = battleinfo.jingying == 1 ? FubenManager.hard_mode_tili_cost : FubenManager.normal_mode_tili_cost;
             if (UserInfoManager.base_info.tili >= demand_tili) {//体力足够
                 if (XinShouYinDaoManager.is_need_yindao_new(4005130)) {
                     XinShouYinDaoManager.hide_yuan();
@@ -268,7 +268,7 @@ public class FubenNext : MonoBehaviour {
         ModuleManager.unloadModule("Panel_petlist");
          ModuleManager.unloadModule("Panel_zhuangbei");
         FightManager.init_pool();
-        FightManager.req_enter_fight(battleinfo.id, fuben_mode);
+        FightManager.req_enter_fight(battleinfo.id, FightManager.fuben_mode);
     }
     void gotofight() {
         if (battleinfo.chap_id >= 10001 && battleinfo.chap_id <= 10003) {
@@ -290,6 +290,7 @@ public class FubenNext : MonoBehaviour {
         
         UIEventListener.Get(mc_saodang.Find("btn_saodang").gameObject).onClick = click_saodang;
         UIEventListener.Get(mc_saodang.Find("btn_saodang_hui").gameObject).onClick = click_saodang_hui;
+        UIEventListener.Get(mc_saodang.Find("btn_buy").gameObject).onClick = click_buy;
         show_saodang_free_num();
         if (star <= 0) {
             NGUITools.SetActive(mc_saodang.Find("btn_saodang").gameObject, false);
@@ -329,7 +330,7 @@ public class FubenNext : MonoBehaviour {
                 return;
             }
             if (battleinfo.chap_id <= config.normal_fuben_max) {
-                int demand_tili = 6;
+                int demand_tili = battleinfo.jingying == 1 ? FubenManager.hard_mode_tili_cost : FubenManager.normal_mode_tili_cost;
                 if (UserInfoManager.base_info.tili >= demand_tili) {//体力足够
                     if (BagManager.get_item_num(2400013) > 0) {
                         FubenManager.lock_once_sao = true;
