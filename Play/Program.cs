@@ -60,19 +60,24 @@ static class Program
 		return 0;
 	}
 
-	// PATH is a path of active objects under Panel_ui, e.g. Panel_login/mc_quick/btn_reg_quick
+	// PATH is a path of active objects under Panel_ui, e.g. Panel_login/mc_quick/btn_reg_quick (a name may hold a '/',
+	// as the game names some objects after their prefab's path)
 	static GameObject find(string path)
 	{
-		Transform t = MM.Panel_ui.transform;
-		foreach (string part in path.Split('/')) {
-			Transform next = null;
-			foreach (Transform c in t) {
-				if (c.name == part && c.gameObject.activeSelf) next = c;
-			}
-			if (next == null) throw new Exception("no such object: " + path);
-			t = next;
+		GameObject go = find(MM.Panel_ui.transform, path);
+		if (go == null) throw new Exception("no such object: " + path);
+		return go;
+	}
+
+	static GameObject find(Transform t, string rest)
+	{
+		GameObject found = null;
+		foreach (Transform c in t) {
+			if (!c.gameObject.activeSelf) continue;
+			GameObject go = rest == c.name ? c.gameObject : rest.StartsWith(c.name + "/") ? find(c, rest.Substring(c.name.Length + 1)) : null;
+			if (go != null) found = go;
 		}
-		return t.gameObject;
+		return found;
 	}
 
 	static void show(string path)
