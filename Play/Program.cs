@@ -20,7 +20,7 @@ static class Program
 		new GameObject("GameStart").AddComponent<GameStart>();
 		Engine.run(2);
 		show(null);
-		Console.WriteLine("commands: click PATH | type PATH TEXT | drag PATH PATH ... | wait SECONDS | show [PATH] | quit");
+		Console.WriteLine("commands: click PATH | type PATH TEXT | drag PATH PATH ... | wait SECONDS | pause | resume | show [PATH] | quit");
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -31,6 +31,13 @@ static class Program
 					return 0;
 				case "wait":
 					Engine.run(float.Parse(words[1]));
+					break;
+				// the app goes to the background (no frames until resume; real time goes on) and comes back
+				case "pause":
+					Engine.pause(true);
+					continue;
+				case "resume":
+					Engine.pause(false);
 					break;
 				case "show":
 					show(words.Length > 1 ? words[1] : null);

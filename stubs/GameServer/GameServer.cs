@@ -93,6 +93,9 @@ public partial class GameServer
 		Pet_baseInfo.getItems();
 		VipInfo.getItems();
 		YoujianInfo.getItems();
+		Item_goodsInfo.getItems();
+		NameInfo.getItems();
+		QiandaoInfo.getItems();
 		string chongzhi = Path.Combine(server_id_dir, "xml", "chongwu_xml", "chongzhi.xml");
 		if (File.Exists(chongzhi)) {
 			ChongzhiInfo.init(File.ReadAllText(chongzhi));

@@ -20,6 +20,7 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type type)
 		{
+			if (path == null) return null;   // as Unity: nothing under no path (c_music.unmutemusic before any music)
 			if (type == null)
 				foreach (string[] a in art)
 					if (path.StartsWith(a[0], StringComparison.OrdinalIgnoreCase)) type = Engine.find_type(a[1]);

@@ -15,8 +15,7 @@ public class GameStart : MonoBehaviour {
 		MM.uim = (UIManager)make_scene_object("UIManager","UIManager").GetComponent("UIManager");
 		MM.uim.init();
 		Alert.init();
-		UserInfoManager.init();
-		ModuleManager.loadModule("Panel_login");
+		load_login();
 	}
 
 	GameObject make_scene_object(string go_name,string script_name){
@@ -41,7 +40,28 @@ public class GameStart : MonoBehaviour {
 	}
 
 	void load_login(){
+		make_debug_gm();
 		UserInfoManager.init();
 		ModuleManager.loadModule("Panel_login");
+	}
+
+	//the GM panel the scene held under Panel_ui, with the children DebugGM finds (input labels as "label")
+	void make_debug_gm(){
+		GameObject gm = make_ui_child(MM.Panel_ui,"DebugGM");
+		GameObject mc_cmd = make_ui_child(gm,"mc_cmd");
+		make_ui_child(gm,"btn_cmd_dir");
+		foreach(string btn in new string[]{"btn_do","btn_add_item","btn_add_pet"}){
+			make_ui_child(mc_cmd,btn);
+		}
+		foreach(string txt in new string[]{"txt_item_add","txt_item_num","txt_pet_add","txt_cmd"}){
+			make_ui_child(make_ui_child(mc_cmd,txt),"label").AddComponent<UILabel>();
+		}
+		gm.AddComponent("DebugGM");
+	}
+
+	GameObject make_ui_child(GameObject parent,string go_name){
+		GameObject go = new GameObject(go_name);
+		go.transform.parent = parent.transform;
+		return go;
 	}
 }

@@ -247,6 +247,7 @@ public class Topui : MonoBehaviour
     {
         cmd_res_7005 res = cmd as cmd_res_7005;
         UIUtil.showTxt(mc_top.Find("txt_name").gameObject, res.user_name);
+        UserInfoManager.base_info.user_name = res.user_name;
 
     }
     void res_1030(CMD_RES_BASIC cmd)

@@ -151,6 +151,7 @@ public class UserInfoManager : MonoBehaviour {
 		int new_lv = GongShi.get_user_level_by_exp(base_info.exp);
 		if (new_lv != base_info.user_level) {
 			UserInfoManager.base_info.user_level = new_lv;
+			tili_before_levelup = base_info.tili;
 			MoneyEvent.owner.publish(new EventData(MoneyEvent.event_money_changed));
 			ZhuYeEvent.owner.publish(new EventData(ZhuYeEvent.event_levelup));
 			ModuleManager.loadModule("panel/Panel_levelup");

@@ -19,7 +19,7 @@ public class PingBiManager : MonoBehaviour
 		int max = arr.Length;
 		print ("max=" + max);
 		for (int i = 0; i < max; i++) {
-			if (_name.IndexOf (arr [i]) >= 0) {
+			if (arr [i].Length > 0 && _name.IndexOf (arr [i]) >= 0) {
 				print ("__" + arr [i]);
 				return true;
 			}
