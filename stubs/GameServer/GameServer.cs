@@ -94,6 +94,9 @@ public partial class GameServer
 		VipInfo.getItems();
 		YoujianInfo.getItems();
 		RenwuInfo.getItems();
+		Item_goodsInfo.getItems();
+		NameInfo.getItems();
+		QiandaoInfo.getItems();
 		string chongzhi = Path.Combine(server_id_dir, "xml", "chongwu_xml", "chongzhi.xml");
 		if (File.Exists(chongzhi)) {
 			ChongzhiInfo.init(File.ReadAllText(chongzhi));
