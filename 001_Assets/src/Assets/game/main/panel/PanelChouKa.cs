@@ -130,13 +130,13 @@ public class PanelChouKa : MonoBehaviour
 								chouka_data = cc.chouka_data;
 								petdata = cc.petdata;
 								get_goods_list = cc.get_goods;
+								sort_goods_list ();
 								if (petdata != null && petdata.user_id != 0) {
 										NumGoods ng1 = new NumGoods ();
 										ng1.item_id = petdata.pet_id;
 										ng1.item_num = 1;
 										get_goods_list.Add (ng1);
 								}
-								sort_goods_list ();
 								List<NumGoods> ng = clone_items_list (get_goods_list);
 								BagManager.update_items_num (ng);
 								UserInfoManager.update_money (cc.money_data);
@@ -332,6 +332,7 @@ public class PanelChouKa : MonoBehaviour
 				NGUITools.SetActive (panel_reward.Find ("btn_ok").gameObject, false);
 				NGUITools.SetActive (panel_reward.Find ("btn_again").gameObject, false);
 				chouka_type_num = 10;
+				rotate_bool = true;
 				UIUtil.destroyChildren (icons);
 				NGUITools.SetActive (panel_reward.gameObject, true);
 				fly_index = 0;
