@@ -97,6 +97,7 @@ public partial class GameServer
 		Item_goodsInfo.getItems();
 		NameInfo.getItems();
 		QiandaoInfo.getItems();
+		Chouka_baseInfo.getItems();
 		string chongzhi = Path.Combine(server_id_dir, "xml", "chongwu_xml", "chongzhi.xml");
 		if (File.Exists(chongzhi)) {
 			ChongzhiInfo.init(File.ReadAllText(chongzhi));
