@@ -1,5 +1,6 @@
 // Stand-in for the game's PHP server (see GameServer.cs): `dotnet run --project stubs/GameServer -- PORT [WEBROOT]`.
-// On its console, `set USER_ID FIELD VALUE` sets one field of an account's UserData (as the tests set server state).
+// On its console, `set USER_ID FIELD VALUE` sets one field of an account's UserData (as the tests set server state) and
+// `give USER_ID ITEM_ID NUM` adds items or money (as the GM panel does).
 using System;
 using System.Threading;
 
@@ -17,6 +18,7 @@ static class Program
 		while ((line = Console.ReadLine()) != null) {
 			string[] w = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 4 && w[0] == "set") Console.WriteLine(server.set_user(int.Parse(w[1]), w[2], w[3]));
+			if (w.Length == 4 && w[0] == "give") Console.WriteLine(server.give_item(int.Parse(w[1]), int.Parse(w[2]), int.Parse(w[3])));
 		}
 		quit.WaitOne();
 		server.stop();

@@ -19,6 +19,8 @@ public class OnePetNotGet : MonoBehaviour {
 		mc_zhaohuan = mc_name.Find("mc_zhaohuan").gameObject;
 
         UIEventListener.Get(this.gameObject).onClick = click_open;
+        UIEventListener.Get(mc_zhaohuan).onClick = click_zhaohuan;
+        change_hun(now_hun_num);
         show_stars(info.star);
     }
 	public void change_hun(int hun)

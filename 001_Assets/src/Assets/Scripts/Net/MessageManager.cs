@@ -459,6 +459,7 @@ public class cmd_res_1032:CMD_RES_BASIC
 public class cmd_res_1033:CMD_RES_BASIC
 {
     public PetData petdata;
+    public MoneyData money_data;
     public cmd_res_1033()
     {
         cmdid = 1033;

@@ -108,7 +108,7 @@ public class PanelZhuangBei:MonoBehaviour{
 		UIEventListener.Get(btn_ok).onClick=click_ok;
 		UIEventListener.Get(btn_zhuangbeihecheng).onClick=click_second_hecheng;
 		Item_goodsInfo tmp_info=Item_goodsInfo.getItem(item_id);
-		int tmp_index=tmp_info.scale-1;
+		int tmp_index=Mathf.Clamp(tmp_info.scale-1,0,combine_need_gold.Count-1);
 		UIUtil.showTxt(mc_second.Find("txt_hecheng").gameObject,Error_tipInfo.getItem(1151).tips);
 		UIUtil.showTxt(mc_second.Find("txt_tips").gameObject,combine_need_gold[tmp_index]);
 

@@ -26,7 +26,7 @@ public class PanelShouHun : MonoBehaviour {
         mc_cards = mc_bottom.Find("mc_cards");
         mc_cards.localScale = Vector3.one*0.8f;
 
-        string old_str = PlayerPrefs.GetString("hun_refresh"+TimeManager.get_day());
+        string old_str = PlayerPrefs.GetString("hun_refresh"+ServerTime.dt.ToString("yyyyMMdd"));
         if(old_str == null || old_str == string.Empty){
             make_random_pet_ids();
         }else{
@@ -59,6 +59,8 @@ public class PanelShouHun : MonoBehaviour {
                 fly_in();
             break;
             case 1033:
+                UserInfoManager.add_pet_info((cmd as cmd_res_1033).petdata);
+                UserInfoManager.update_money((cmd as cmd_res_1033).money_data);
                 XinShouYinDaoManager.show_yuan(mc_bottom.Find("btn_close").position,true,100,100);
             break;
         }
@@ -146,7 +148,7 @@ public class PanelShouHun : MonoBehaviour {
             all_pets.RemoveAt(index);
         }
 
-        PlayerPrefs.SetString("hun_refresh"+TimeManager.get_day(),str);
+        PlayerPrefs.SetString("hun_refresh"+ServerTime.dt.ToString("yyyyMMdd"),str);
     }
 
     void fly_card_in(){

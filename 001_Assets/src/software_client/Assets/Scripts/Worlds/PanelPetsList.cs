@@ -34,6 +34,7 @@ public class PanelPetsList : MonoBehaviour
 		txt_weizhaohuan = panel_list.Find ("txt_weizhaohuan");
 		get_other_list ();
 		show_list ();
+		show_can_zhanhuan ();
 		if ((my_pets.Count + can_zhanhuan_list.Count) % 2 == 0) {
 			txt_weizhaohuan.localPosition = new Vector3 (0, -60 - ((my_pets.Count + can_zhanhuan_list.Count) / 2) * 150, 0);
 		} else {

@@ -116,6 +116,7 @@ public class PanelSuiPianGet : MonoBehaviour
 		FubenManager.init (1);
 		BattleInfo b2 = BattleInfo.getItem (fb_id);
 		FubenManager.which_battleid_drop_item = b2.id;
+		FubenManager.which_battleid_drop_item_id = item_id;
 
 		FubenManager.enter_fuben_map (chat_id, b2.jingying);
 	}
