@@ -51,7 +51,7 @@ public class PanelPetInfo : MonoBehaviour
 		UIUtil.changeSprite(pet_zhanshi.Find("mc_xibie").gameObject, "pet_xibie" + biginfo.info.type);
 		UIUtil.showTxt(pet_zhanshi.Find("txt_name").gameObject, biginfo.info.name + PetManager.quality_text[biginfo.data.quality]);
 		UIUtil.showTxt(pet_zhanshi.Find("txt_level").gameObject, "lv." + biginfo.data.pet_level);
-		UIUtil.showTxt(pet_zhanshi.Find("txt_skill").gameObject, Pet_skillInfo.getItem(biginfo.info.skill_act).name + " lv." + biginfo.data.skill_level);
+		UIUtil.showTxt(pet_zhanshi.Find("txt_skill").gameObject, Pet_skillInfo.getItem(biginfo.info.skill_act).name);
 		UIUtil.showTxt(pet_shuxing.Find("txt_sm").gameObject, GongShi.get_total_hp(biginfo));
 		UIUtil.showTxt(pet_shuxing.Find("txt_mj").gameObject, GongShi.get_total_spd(biginfo));
 		UIUtil.showTxt(pet_shuxing.Find("txt_gj").gameObject, GongShi.get_total_dmg(biginfo));
