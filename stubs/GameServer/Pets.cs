@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public partial class GameServer
 {
-	public const int err_no_souls = 1190;   // Error_tip "兽魂不足"
+	public const int err_no_souls = 1190, err_pet_level = 1191;   // Error_tip "兽魂不足", "宠物等级不足，无法装备"
 
 	PetData pet(ServerAccount a, int key_id)
 	{
@@ -69,8 +69,8 @@ public partial class GameServer
 	{
 		ServerAccount a = user(req.user_id);
 		PetData p = pet(a, req.pet_key_id);
-		if (req.item_pos < 0 || req.item_pos > 3 || BagManager.get_tupo_need_goods(p.pet_id, p.quality)[req.item_pos] != req.item_id
-			|| p.pet_level < Item_goodsInfo.getItem(req.item_id).level_limit) throw new Refused(err_refused);
+		if (req.item_pos < 0 || req.item_pos > 3 || BagManager.get_tupo_need_goods(p.pet_id, p.quality)[req.item_pos] != req.item_id) throw new Refused(err_refused);
+		if (p.pet_level < Item_goodsInfo.getItem(req.item_id).level_limit) throw new Refused(err_pet_level);
 		take(a, req.item_id, 1, err_refused);
 		if (req.item_pos == 0) p.item_hp = req.item_id;
 		else if (req.item_pos == 1) p.item_dmg = req.item_id;
@@ -92,10 +92,11 @@ public partial class GameServer
 		take(a, UserInfoManager.gold_id, cost, 1150);
 		foreach (NumGoods g in need) take(a, g.item_id, g.item_num, 1001);
 		give(a, req.item_id, 1);
-		return new cmd_res_4002 { item_id = req.item_id };
+		return new cmd_res_4002 { item_id = req.item_id, money_data = money(a) };
 	}
 
-	// breakthrough: the four items of its quality worn, quality + 1 (up to 9), the slots free for the next four
+	// breakthrough: the four items of its quality worn, quality + 1 (up to 9); they stay on (and count) until the next
+	// quality's four replace them one by one
 	CMD_RES_BASIC cmd_4003(cmd_req_4003 req)
 	{
 		ServerAccount a = user(req.user_id);
@@ -103,7 +104,6 @@ public partial class GameServer
 		List<int> need = BagManager.get_tupo_need_goods(p.pet_id, p.quality);
 		if (p.quality >= 9 || p.item_hp != need[0] || p.item_dmg != need[1] || p.item_def != need[2] || p.item_spd != need[3]) throw new Refused(err_refused);
 		p.quality++;
-		p.item_hp = p.item_dmg = p.item_def = p.item_spd = 0;
 		return new cmd_res_4003 { pet_info = p };
 	}
 

@@ -65,8 +65,7 @@ public class PetsTests
 		Boot.click(info + "btn_tupo");
 		Assert.True(Boot.wait_for(() => !Boot.shown(info + "btn_tupo")));
 		Assert.Equal(1, a.pets[0].quality);
-		Assert.Equal(0, a.pets[0].item_hp);
-		Assert.Equal("580", Boot.label(info + "pet_shuxing/txt_sm"));
+		Assert.Equal("630", Boot.label(info + "pet_shuxing/txt_sm"));
 		Assert.Equal("[pinzhi02]", "[" + Boot.ui(list + "pre_one_pet_list4600001/mc_quality/kuang").GetComponent<UISprite>().spriteName + "]");
 		Assert.Empty(Engine.errors);
 	}
@@ -122,6 +121,7 @@ public class PetsTests
 		Assert.Equal(1, Boot.server.have(a, 2200021));
 		Assert.Equal(0, Boot.server.have(a, 2200011));
 		Assert.Equal(4000, a.user.gold);
+		Assert.Equal("4000", Boot.label("Panel_topui/top/txt_jinbi"));
 		Assert.Empty(Engine.errors);
 	}
 

@@ -709,6 +709,7 @@ public class cmd_res_4001:CMD_RES_BASIC
 public class cmd_res_4002:CMD_RES_BASIC
 {
     public int item_id;
+    public MoneyData money_data;
     public cmd_res_4002()
     {
         cmdid = 4002;

@@ -293,6 +293,7 @@ public class BagManager : MonoBehaviour {
 		cmd_res_4002 res =(cmd as cmd_res_4002);
 		
 		update_item_num(res.item_id,1);
+		UserInfoManager.update_money(res.money_data);
 		
 		List<NumGoodsTwo> goods_need = get_combine_need(res.item_id);
 		
