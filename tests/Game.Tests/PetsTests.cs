@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -10,9 +9,9 @@ public class PetsTests
 	const string info = "Panel_pet_info/pet_zhu/";
 
 	[Fact]
-	public void pet_list_shows_owned_then_summonable_and_not_owned_cards()
+	public void pet_list_shows_owned_summonable_and_not_owned_cards()
 	{
-		ServerAccount a = Boot.enter_city(x => { level(x, 3); x.bag[2200001] = 1; x.bag[2500006] = 30; });
+		Boot.enter_city(x => { level(x, 3); x.bag[2200001] = 1; x.bag[2500006] = 30; });
 		Boot.click("Panel_topui/down/mc_btns/pet");
 		Assert.True(Boot.wait_for(() => Boot.ui(list + "pre_one_pet_list4600007") != null));
 		string card = list + "pre_one_pet_list4600001/";
