@@ -219,6 +219,7 @@ public class GachaTests : IDisposable
 		}
 
 		pool(801, "100,0,0,0,1,0", "4600006;4600007;4600008", "2100004,1");
+		me.pets.RemoveAll(p => p.pet_id >= 4600006);   // the draws above may have dealt one of the pool's pets
 		JObject ten = send(me, 1029, 1);
 		Assert.Equal(me.base_data.id, (int)ten["petdata"]["user_id"]);
 		Assert.Equal(9, ((JArray)ten["get_goods"]).Count);

@@ -267,8 +267,7 @@ public class MainCityTests
 		gm("txt_item_add", "1");
 		gm("txt_item_num", "50");
 		Boot.click("DebugGM/mc_cmd/btn_add_item");
-		Assert.True(Boot.wait_for(() => Boot.label("Panel_topui/top/txt_zuanshi") == "150"));
-		Assert.Equal(2, BagManager.get_item_num(2100006));
+		Assert.True(Boot.wait_for(() => Boot.label("Panel_topui/top/txt_zuanshi") == "150" && BagManager.get_item_num(2100006) == 2));
 		Assert.Equal(2, account.bag[2100006]);
 		gm("txt_pet_add", "7");
 		Boot.click("DebugGM/mc_cmd/btn_add_pet");

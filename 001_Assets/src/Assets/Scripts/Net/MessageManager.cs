@@ -460,6 +460,7 @@ public class cmd_res_1032:CMD_RES_BASIC
 public class cmd_res_1033:CMD_RES_BASIC
 {
     public PetData petdata;
+    public MoneyData money_data;
     public cmd_res_1033()
     {
         cmdid = 1033;
@@ -709,6 +710,7 @@ public class cmd_res_4001:CMD_RES_BASIC
 public class cmd_res_4002:CMD_RES_BASIC
 {
     public int item_id;
+    public MoneyData money_data;
     public cmd_res_4002()
     {
         cmdid = 4002;
