@@ -93,6 +93,7 @@ public partial class GameServer
 		Pet_baseInfo.getItems();
 		VipInfo.getItems();
 		YoujianInfo.getItems();
+		Caiji_seasonInfo.getItems(); Caiji_shengjiInfo.getItems(); XiaohaoInfo.getItems();
 		string chongzhi = Path.Combine(server_id_dir, "xml", "chongwu_xml", "chongzhi.xml");
 		if (File.Exists(chongzhi)) {
 			ChongzhiInfo.init(File.ReadAllText(chongzhi));

@@ -49,7 +49,7 @@ public class UIManager : MonoBehaviour
 		case "mc_caiji":
 			Destroy(Panel_zhu);
 			Panel_caiji = makeui("Panel_caiji");
-			caiji = (Caiji)Panel_caiji.GetComponent("CaiJi");
+			caiji = (Caiji)Panel_caiji.GetComponent("Caiji");
 			break;
 		case "mc_zhucheng":
 			Destroy(Panel_zhu);

@@ -34,6 +34,7 @@ public class GameStart : MonoBehaviour {
 		MailManager.setnull();
 		TaskManager.setnull();
 		FightManager.setnull();
+		CaijiManager.destroy();
 		foreach(Transform t in MM.Panel_ui.transform){
 			Destroy(t.gameObject);
 		}

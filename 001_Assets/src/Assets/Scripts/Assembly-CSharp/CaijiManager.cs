@@ -27,6 +27,7 @@ public class CaijiManager : MonoBehaviour
 	{
 		TopuiManager.hide();
 		UIManager.caijimode = true;
+		baoxiang_reward = new List<NumGoods>();
 		Panel_caiji = ModuleManager.loadModule("Panel_caiji");
 		Panel_caiji_fly = ModuleManager.loadModule("panel/Panel_caiji_fly");
 		caiji = (Caiji)Panel_caiji.GetComponent("Caiji");
@@ -129,6 +130,9 @@ public class CaijiManager : MonoBehaviour
 			caijitiaos.init_tiaos(cmd_res_.data);
 			break;
 		}
+		case 2004:
+			PhpManager.request(new cmd_req_2000(LoginProcess.key_id));
+			break;
 		case 2000:
 		{
 			cmd_res_2000 cmd_res_4 = cmd as cmd_res_2000;
@@ -151,8 +155,8 @@ public class CaijiManager : MonoBehaviour
 			GameObject gameObject = ModuleManager.loadModule("panel/Panel_reward");
 			PanelRewards panelRewards = (PanelRewards)gameObject.GetComponent("PanelRewards");
 			panelRewards.init(cmd_res_2.rewards);
-			baoxiang_reward = cmd_res_2.rewards;
-			BagManager.update_items_num(baoxiang_reward);
+			baoxiang_reward.AddRange(cmd_res_2.rewards);
+			BagManager.update_items_num(cmd_res_2.rewards);
 			break;
 		}
 		}

@@ -137,7 +137,7 @@ public class CaijiUpdate : MonoBehaviour {
 		info_arr.Add(new OneCaijiUpdate(caijidata.food2_level,"UI_item_1003","wupin03",1));
 		info_arr.Add(new OneCaijiUpdate(caijidata.food3_level,"UI_item_1004","wupin04",2));
 		info_arr.Add(new OneCaijiUpdate(caijidata.wood_level,"UI_item_1005","wupin05",3));
-		info_arr.Add(new OneCaijiUpdate(caijidata.egg_level,"UI_item_1008","wupin08",6));
+		info_arr.Add(new OneCaijiUpdate(caijidata.egg_level,"UI_item_1006","wupin06",6));
 		
 		for(int i =0;i<info_arr.Count;i++){
 				GameObject obj=UIUtil.makeui("prefab/pre_one_caiji_update");
