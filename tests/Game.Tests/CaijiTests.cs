@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -53,55 +54,61 @@ public class CaijiTests
 	[Fact]
 	public void a_move_gathers_a_chain_and_a_full_bar_goes_to_the_bag()
 	{
-		// every bar one star short of its next good
-		ServerAccount a = entrance(x => { x.caiji.food1_step = 9; x.caiji.food2_step = 11; x.caiji.food3_step = 14; x.caiji.wood_step = 4; x.caiji.egg_step = 18; });
-		Caiji c = start();
-		GameObject[] road = chain(c, 2, 3, 4, 5, 6);
-		int type = c.map[ij(road[0]).i][ij(road[0]).j];
-		Engine.drag(road);
-		Engine.run(0.5f);
-		Assert.Equal(23, c.small_step);
-		Assert.Equal("23", Boot.label("Panel_caiji/mc_top/toplan/txt_step"));
-		Assert.True(Boot.wait_for(() => Boot.server.have(a, 2100000 + type) == 1, 5));
-		Assert.Equal("1", Boot.label("Panel_caiji/mc_bottom/tiao" + type + "/txt_num"));
-		Engine.run(1);
-		Engine.drag(chain(c, 2, 3, 4, 5, 6));
-		Assert.True(Boot.wait_for(() => new[] { a.caiji.food1_step, a.caiji.food2_step, a.caiji.food3_step, a.caiji.wood_step, a.caiji.egg_step }[type - 2] == 2));
+		board(goods_only, () => {
+			// every bar one star short of its next good
+			ServerAccount a = entrance(x => { x.caiji.food1_step = 9; x.caiji.food2_step = 11; x.caiji.food3_step = 14; x.caiji.wood_step = 4; x.caiji.egg_step = 18; });
+			Caiji c = start();
+			GameObject[] road = chain(c, 2, 3, 4, 5, 6);
+			int type = c.map[ij(road[0]).i][ij(road[0]).j];
+			Engine.drag(road);
+			Engine.run(0.5f);
+			Assert.Equal(23, c.small_step);
+			Assert.Equal("23", Boot.label("Panel_caiji/mc_top/toplan/txt_step"));
+			Assert.True(Boot.wait_for(() => Boot.server.have(a, 2100000 + type) == 1, 5));
+			Assert.Equal("1", Boot.label("Panel_caiji/mc_bottom/tiao" + type + "/txt_num"));
+			Engine.run(1);
+			Engine.drag(chain(c, 2, 3, 4, 5, 6));
+			Assert.True(Boot.wait_for(() => new[] { a.caiji.food1_step, a.caiji.food2_step, a.caiji.food3_step, a.caiji.wood_step, a.caiji.egg_step }[type - 2] == 2));
+		});
 	}
 
 	[Fact]
 	public void a_chain_needs_three_adjacent_tiles_of_one_kind()
 	{
-		entrance();
-		Caiji c = start();
-		GameObject[] road = chain(c, 2, 3, 4, 5, 6);
-		IJ first = ij(road[0]);
-		GameObject other = null, far = null;
-		foreach (I_J n in FightMath.get_small_bomb_arr(ij(road[1]).i, ij(road[1]).j)) {
-			if (c.map[n.i][n.j] != first.type) other = tile(n.i, n.j);
-		}
-		foreach (Transform t in Boot.ui("Panel_xiao").transform) {
-			IJ x = ij(t.gameObject);
-			if (x.type == first.type && Math.Abs(x.i - ij(road[1]).i) + Math.Abs(x.j - ij(road[1]).j) > 2) far = t.gameObject;
-		}
-		Engine.drag(road[0], road[1]);
-		Engine.drag(road[0], road[1], other);
-		Engine.drag(road[0], road[1], far);
-		Engine.drag(road[0], road[1], road[0]);
-		Engine.run(0.5f);
-		Assert.Equal(CaijiManager.small_step, c.small_step);
-		Assert.Equal(first.type, c.map[first.i][first.j]);
-		Engine.drag(road);
-		Engine.run(0.5f);
-		Assert.Equal(CaijiManager.small_step - 1, c.small_step);
+		board(goods_only, () => {
+			entrance();
+			Caiji c = start();
+			foreach (GameObject[] road in chains(c, 2, 3, 4, 5, 6)) {
+				// a tile of another kind next to the second, and one of the same kind not next to it
+				IJ first = ij(road[0]);
+				GameObject other = null, far = null;
+				foreach (Transform t in Boot.ui("Panel_xiao").transform) {
+					IJ x = ij(t.gameObject);
+					bool next = FightMath.get_small_bomb_arr(ij(road[1]).i, ij(road[1]).j).Exists(n => n.i == x.i && n.j == x.j);
+					if (next && x.type != first.type) other = t.gameObject;
+					if (!next && x.type == first.type && x != first && x != ij(road[1])) far = t.gameObject;
+				}
+				if (other == null || far == null) continue;
+				Engine.drag(road[0], road[1]);
+				Engine.drag(road[0], road[1], other);
+				Engine.drag(road[0], road[1], far);
+				Engine.drag(road[0], road[1], road[0]);
+				Engine.run(0.5f);
+				Assert.Equal(CaijiManager.small_step, c.small_step);
+				Assert.Equal(first.type, c.map[first.i][first.j]);
+				Engine.drag(road);
+				Engine.run(0.5f);
+				Assert.Equal(CaijiManager.small_step - 1, c.small_step);
+				return;
+			}
+			Assert.Fail("no chain to try");
+		});
 	}
 
 	[Fact]
 	public void a_tool_gathers_every_tile_of_its_kind_and_one_is_bought_when_none_is_left()
 	{
-		int laoshu = season().zhangai_laoshu;
-		season().zhangai_laoshu = 0;
-		try {
+		board(s => s.zhangai_laoshu = 0, () => {
 			ServerAccount a = entrance(x => x.bag[2110002] = 1);
 			Caiji c = start();
 			Boot.click("Panel_caiji/mc_top/toplan/gongju");
@@ -124,22 +131,17 @@ public class CaijiTests
 			Engine.run(0.5f);
 			Assert.Equal(Error_tipInfo.getItem(1111).tips, Boot.label("Panel_alert/txt_content"));
 			Assert.Equal(1, Boot.server.have(a, 2110002));
-		}
-		finally {
-			season().zhangai_laoshu = laoshu;
-		}
+		});
 	}
 
 	[Fact]
 	public void a_chest_tapped_opens_its_rewards_into_bag_and_result()
 	{
-		int chests = season().get_baoxiang;
-		season().get_baoxiang = 40;
-		try {
+		board(s => s.get_baoxiang = 40, () => {
 			ServerAccount a = entrance();
 			Caiji c = start();
 			for (int n = 1; n <= 2; n++) {
-				Boot.click(find(c, Caiji.baoxiang).name.Insert(0, "Panel_xiao/"));
+				Boot.click(find(Caiji.baoxiang).name.Insert(0, "Panel_xiao/"));
 				Assert.True(Boot.wait_for(() => CaijiManager.get_item_this_time().Count == n && Boot.ui("Panel_reward") != null));
 				ModuleManager.unloadModuleFast("Panel_reward");
 			}
@@ -148,24 +150,19 @@ public class CaijiTests
 			Assert.Equal(2 * GameServer.chest_num, got);
 			Assert.Equal(2, a.daily.farm_baoxiang);
 			Assert.Equal(CaijiManager.small_step, c.small_step);
-		}
-		finally {
-			season().get_baoxiang = chests;
-		}
+		});
 	}
 
 	[Fact]
 	public void worms_mice_and_thieves_act_when_their_count_runs_out_and_tools_take_them()
 	{
-		Caiji_seasonInfo s = season();
-		int[] was = { s.zhangai_chongzi, s.zhangai_laoshu, s.get_baoxiang };
-		s.zhangai_chongzi = s.zhangai_laoshu = s.get_baoxiang = 30;
-		try {
+		// worms in clusters: a chain is always left, no reshuffle moves them
+		board(s => { s.zhangai_chongzi = 100; s.zhangai_laoshu = s.get_baoxiang = 50; }, () => {
 			entrance();
 			Caiji c = start();
-			GameObject worm = find(c, Caiji.chongzi);
-			Component chongzi = worm.GetComponent("Chongzi"), laoshu = find(c, Caiji.laoshu).GetComponent("Laoshu");
-			Component xiaotou = find(c, Caiji.baoxiang).GetComponent("XiaoTou");
+			GameObject worm = find(Caiji.chongzi);
+			Component chongzi = worm.GetComponent("Chongzi"), laoshu = find(Caiji.laoshu).GetComponent("Laoshu");
+			Component xiaotou = find(Caiji.baoxiang).GetComponent("XiaoTou");
 			for (int n = 0; n < 3; n++) OtherEvent.owner.publish(new EventData("event_caiji_one_step"));
 			Assert.False(laoshu);
 			Assert.False(xiaotou);
@@ -184,10 +181,7 @@ public class CaijiTests
 			OtherEvent.owner.publish(new EventData("event_caiji_tool_finished", Caiji.chongzi));
 			OtherEvent.owner.publish(new EventData("event_caiji_tool_finished", Caiji.laoshu));
 			Assert.All(pests, p => Assert.False(p));
-		}
-		finally {
-			s.zhangai_chongzi = was[0]; s.zhangai_laoshu = was[1]; s.get_baoxiang = was[2];
-		}
+		});
 	}
 
 	[Fact]
@@ -291,11 +285,25 @@ public class CaijiTests
 		Assert.Equal(1, a.daily.farm_baoxiang);
 	}
 
-	// the board's weights at farm level 1 (the server has loaded the tables)
-	static Caiji_seasonInfo season()
+	// a test on boards drawn with other weights at farm level 1 (the table as the server loaded it; restored after)
+	static void board(Action<Caiji_seasonInfo> weights, Action test)
 	{
 		if (Boot.server == null) Boot.start();
-		return Caiji.season(1);
+		Caiji_seasonInfo s = Caiji.season(1);
+		int[] was = { s.get_gold, s.get_baoxiang, s.zhangai_chongzi, s.zhangai_laoshu };
+		weights(s);
+		try {
+			test();
+		}
+		finally {
+			s.get_gold = was[0]; s.get_baoxiang = was[1]; s.zhangai_chongzi = was[2]; s.zhangai_laoshu = was[3];
+		}
+	}
+
+	// goods only: a chain of goods is always on the board
+	static void goods_only(Caiji_seasonInfo s)
+	{
+		s.get_gold = s.get_baoxiang = s.zhangai_chongzi = s.zhangai_laoshu = 0;
 	}
 
 	static int error(int cmdid, int user_id, string more = null)
@@ -340,7 +348,7 @@ public class CaijiTests
 		return (IJ)go.GetComponent("IJ");
 	}
 
-	static GameObject find(Caiji c, int type)
+	static GameObject find(int type)
 	{
 		foreach (Transform t in Boot.ui("Panel_xiao").transform) {
 			if (ij(t.gameObject).type == type) return t.gameObject;
@@ -348,8 +356,13 @@ public class CaijiTests
 		return null;
 	}
 
-	// three tiles in a row of one of these kinds, each next to the one before (a player's drag)
 	static GameObject[] chain(Caiji c, params int[] kinds)
+	{
+		return chains(c, kinds).FirstOrDefault();
+	}
+
+	// three tiles in a row of one of these kinds, each next to the one before (a player's drag)
+	static IEnumerable<GameObject[]> chains(Caiji c, params int[] kinds)
 	{
 		for (int i = 0; i < FightMath.NUM_SU; i++) {
 			for (int j = 0; j < FightMath.NUM_HENG; j++) {
@@ -357,11 +370,10 @@ public class CaijiTests
 				foreach (I_J b in FightMath.get_small_bomb_arr(i, j)) {
 					if (c.map[b.i][b.j] != c.map[i][j]) continue;
 					foreach (I_J d in FightMath.get_small_bomb_arr(b.i, b.j)) {
-						if (c.map[d.i][d.j] == c.map[i][j] && (d.i != i || d.j != j)) return new[] { tile(i, j), tile(b.i, b.j), tile(d.i, d.j) };
+						if (c.map[d.i][d.j] == c.map[i][j] && (d.i != i || d.j != j)) yield return new[] { tile(i, j), tile(b.i, b.j), tile(d.i, d.j) };
 					}
 				}
 			}
 		}
-		return null;
 	}
 }
