@@ -98,6 +98,9 @@ public partial class GameServer
 		NameInfo.getItems();
 		QiandaoInfo.getItems();
 		Chouka_baseInfo.getItems();
+		Caiji_seasonInfo.getItems();
+		Caiji_shengjiInfo.getItems();
+		XiaohaoInfo.getItems();
 		string chongzhi = Path.Combine(server_id_dir, "xml", "chongwu_xml", "chongzhi.xml");
 		if (File.Exists(chongzhi)) {
 			ChongzhiInfo.init(File.ReadAllText(chongzhi));

@@ -33,6 +33,7 @@ public class GameStart : MonoBehaviour {
 		MailManager.setnull();
 		TaskManager.setnull();
 		FightManager.setnull();
+		CaijiManager.destroy();
 		foreach(Transform t in MM.Panel_ui.transform){
 			Destroy(t.gameObject);
 		}
