@@ -128,6 +128,7 @@ public partial class GameServer
 		case 8:
 			pay(a, price(5004, d.boss_clean_cd));
 			d.boss_clean_cd++;
+			boss_cooldown_cleared(a);
 			break;
 		case 11:
 			pay(a, price(revive_xiaohao, 0));

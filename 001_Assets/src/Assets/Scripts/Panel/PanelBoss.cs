@@ -23,6 +23,7 @@ public class PanelBoss : MonoBehaviour
 		mc = mc_bottom.Find("mc");
 		icons = mc_bottom.Find("Panel_reward").Find("icons");
 		PhpManager.publisher.OnPublish+= cmd_res;
+		PayEvent.owner.OnPublish+=event_pay;
 		PhpManager.request(new cmd_req_6001(LoginProcess.key_id));
 		show_btn_state();
 	}
@@ -149,6 +150,7 @@ public class PanelBoss : MonoBehaviour
 		init_jian();
 		init_boss_pic();
 		init_cooldown_boss();
+		init_cooldown();
 		init_ranking();
 		if(TimeManager.between_two_time(ServerTime.get_miao(),bossdata.boss_start_time,bossdata.boss_end_time))
 		{
@@ -394,7 +396,11 @@ public class PanelBoss : MonoBehaviour
 			}
 			else if(TimeManager.between_two_time(TimeManager.get_miao(),bossdata.boss_start_time,bossdata.boss_end_time))
 			{
-				if(UserInfoManager.get_pets_num()>0)
+				if(is_in_cooldown())
+				{
+					PayManager.show_alert(7008);
+				}
+				else if(UserInfoManager.get_pets_num()>0)
 				{
 					goto_fight();
 				}
