@@ -64,13 +64,20 @@ static class Program
 	static GameObject find(string path)
 	{
 		Transform t = MM.Panel_ui.transform;
-		foreach (string part in path.Split('/')) {
+		string[] parts = path.Split('/');
+		for (int k = 0; k < parts.Length; ) {
 			Transform next = null;
-			foreach (Transform c in t) {
-				if (c.name == part && c.gameObject.activeSelf) next = c;
+			// a name may hold '/' itself (UIUtil.makeui names a clone by its resource path): the longest one that fits
+			int n = parts.Length - k;
+			for (; n >= 1 && next == null; n--) {
+				string part = string.Join("/", parts, k, n);
+				foreach (Transform c in t) {
+					if (c.name == part && c.gameObject.activeSelf) next = c;
+				}
 			}
 			if (next == null) throw new Exception("no such object: " + path);
 			t = next;
+			k += n + 1;
 		}
 		return t.gameObject;
 	}

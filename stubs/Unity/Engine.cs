@@ -60,6 +60,9 @@ namespace UnityEngine
 		// one frame of 1/30 virtual second
 		public static void step()
 		{
+			// what a click or a test destroyed between frames is gone before the next frame, as at the end of the frame
+			// Unity would have handled the click in (a reply that comes in this frame must not find it)
+			destroy_due();
 			WWW.wait_pending(frame_time);
 			frame++;
 			real += frame_time;
@@ -82,6 +85,11 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in all) if (runnable(mb) && mb.started) call(mb, "LateUpdate", null, false, false);
 			if (on_step != null) on_step();
 			run_routines(true);
+			destroy_due();
+		}
+
+		static void destroy_due()
+		{
 			foreach (var p in pending_destroys.ToArray())
 				if (p.Value <= time + 1e-4f) { pending_destroys.Remove(p); destroy_now(p.Key, false); }
 		}

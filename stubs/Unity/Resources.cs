@@ -42,18 +42,23 @@ namespace UnityEngine
 			GameObject go = new GameObject(name);
 			go.in_scene = false;
 			go.placeholder = true;
+			List<Transform> strict = new List<Transform>();
 			foreach (string[] row in rows())
 			{
 				if (!string.Equals(row[0], path, StringComparison.OrdinalIgnoreCase)) continue;
-				// a child line may start with '!' (the child starts inactive) and end with '@ x,y' (its local position)
-				string child = row[1].TrimStart('!');
+				// a child line may start with '!' (the child starts inactive) and end with '@ x,y' (its local position);
+				// '~' before a path or child path: that object is strict (Find there creates nothing), as its code
+				// looks up by name what it adds itself
+				string child = row[1].TrimStart('!', '~');
+				string marks = row[1].Substring(0, row[1].Length - child.Length);
 				int at = child.IndexOf('@');
 				Transform t = child.Length == 0 ? go.transform : go.transform.Find((at < 0 ? child : child.Substring(0, at)).Trim());
 				if (at >= 0) {
 					string[] xy = child.Substring(at + 1).Split(',');
 					t.localPosition = new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0);
 				}
-				if (row[1].StartsWith("!")) t.gameObject.SetActive(false);
+				if (marks.Contains("!")) t.gameObject.SetActive(false);
+				if (marks.Contains("~")) strict.Add(t);
 				foreach (string s in row[2].Split(new[] { ',', ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
 				{
 					bool optional = s.EndsWith("?");
@@ -63,10 +68,11 @@ namespace UnityEngine
 					else if (!optional) Debug.LogError("prefabs.txt: no class " + cls + " for " + path);
 				}
 			}
+			foreach (Transform t in strict) t.go.placeholder = false;
 			return go;
 		}
 
-		// lines: "path = Script1, Script2", "path > [!]child/path [@ x,y] = Script?" ; '#' starts a comment; '?' = optional class
+		// lines: "[~]path = Script1, Script2", "path > [~][!]child/path [@ x,y] = Script?" ; '#' starts a comment; '?' = optional class
 		static List<string[]> rows()
 		{
 			if (table != null) return table;
@@ -83,6 +89,7 @@ namespace UnityEngine
 				string left = eq < 0 ? line : line.Substring(0, eq), scripts = eq < 0 ? "" : line.Substring(eq + 1);
 				int gt = left.IndexOf('>');
 				string p = (gt < 0 ? left : left.Substring(0, gt)).Trim(), child = gt < 0 ? "" : left.Substring(gt + 1).Trim();
+				if (p.StartsWith("~")) { p = p.Substring(1); child = "~" + child; }
 				table.Add(new[] { p, child, scripts.Trim() });
 			}
 			return table;

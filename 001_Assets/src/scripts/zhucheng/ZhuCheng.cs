@@ -66,7 +66,7 @@ public class ZhuCheng : MonoBehaviour
 		print ("click_fuben");
 		
 		#region
-		ModuleManager.loadModule ("Panel_fuben");
+		FubenManager.enter_fuben_map (FubenManager.get_last_chap_id (0), 0);
 
 		#endregion
 	}

@@ -143,7 +143,6 @@ public class FightPets : MonoBehaviour
 
         shilian_progress();
         UIEventListener.Get(toplan.Find("btn_kezhi").gameObject).onClick = click_kezhi;
-        UIEventListener.Get(toplan.Find("btn_auto").gameObject).onClick = click_auto;
 
         if (FightManager.battleinfo.id == 6520101)
         {
@@ -572,7 +571,7 @@ public class FightPets : MonoBehaviour
         bool fb = false;
         for (int i = 0; i < other_pets.Count; i++)
         {
-            if (FightManager.battleinfo.fb_jiguan != string.Empty)
+            if (FightManager.battleinfo.fb_jiguan != string.Empty && FightManager.is_last_wave())
             {
                 fb = true;
             }
@@ -1074,7 +1073,7 @@ public class FightPets : MonoBehaviour
             if (obj != null)
             {
                 FruitBullet fr = (FruitBullet)obj.GetComponent("FruitBullet");
-                fr.init(start, temp_v3, MathUtil.randomInt(40,50), my_pet, dmg, type, miss, false);
+                fr.init(start, temp_v3, MathUtil.randomInt(40,50), my_pet, miss ? 0 : dmg, type, false, false);
 
                 obj.parent = mc_bullets;
                 obj.localScale = Vector3.one;
@@ -1131,7 +1130,7 @@ public class FightPets : MonoBehaviour
             {
                 return;
             }
-            OnePetInfo other_pet = other_pets[0];
+            OnePetInfo other_pet = ((PetAction)my_pet.GetComponent("PetAction")).biginfo;
 
             var go = 50 *spd/(spd + GongShi.get_total_spd_pc(other_pet.info, other_pet.pet_level_star.pet_level, other_pet.pet_level_star.pet_star) * 2);
 
@@ -1155,7 +1154,7 @@ public class FightPets : MonoBehaviour
                 obj.transform.parent = mc_bullets_only;
                 obj.transform.localScale = Vector3.one;
                 obj.transform.localPosition = start;
-                fr.init(start, temp_v3, MathUtil.randomInt(30, 50), my_pet, dmg, type, miss, true);
+                fr.init(start, temp_v3, MathUtil.randomInt(30, 50), my_pet, miss ? 0 : dmg, type, false, true);
             }
         }
     }
@@ -1210,8 +1209,8 @@ public class FightPets : MonoBehaviour
             {
                 if (my_fight_pets_infos[i].info.type != type)
                 {
-                    if(mc_my.Find(pre_one_pet + i) != null)
-                        list.Add(mc_my.Find(pre_one_pet + i).gameObject);
+                    if(mc_my.Find(pre_one_pet + my_fight_pets_infos[i].index_pos) != null)
+                        list.Add(mc_my.Find(pre_one_pet + my_fight_pets_infos[i].index_pos).gameObject);
                 }
             }
 
@@ -1228,15 +1227,16 @@ public class FightPets : MonoBehaviour
     public void one_pet_dead()
     {
         Fight.gg_items[0]++;
-        update_tiaojian_show(0);
         if (FightManager.get_all_alive_other_pet().Count == 0)
         {
+            update_tiaojian_show(0);
             win_battle();
         }
     }
 
     public void lose_battle()
     {
+        if (is_lose) return;
         is_lose = true;
         
         JuqingEvent.owner.publish(new EventData("event_fight_finished_lose", null));

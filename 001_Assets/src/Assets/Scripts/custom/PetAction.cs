@@ -209,7 +209,7 @@ public class PetAction : MonoBehaviour {
 		
 		print(FightManager.fight_zhenxing_index+"_()()()()()()()()()()()()()()()()()()()()()()="+FightManager.zhenxings.Count);
 		
-		if(FightManager.is_last_wave() && FightManager.battleinfo.fb_jiguan != string.Empty){
+		if(is_computer && FightManager.is_last_wave() && FightManager.battleinfo.fb_jiguan != string.Empty){
 			if(FightManager.battleinfo.id == 6500012){
 				if(XinShouYinDaoManager.is_need_yindao_new(4005136)){
 					XinShouYinDaoManager.show(4005136);
@@ -336,6 +336,9 @@ public class PetAction : MonoBehaviour {
 		}
 	}
 	public void update_hp(int dmg){
+		if(!is_computer && dmg != 0){
+			FightManager.update_hp(Mathf.Min(dmg, biginfo.hp));
+		}
 		biginfo.hp-=dmg;
 	
 		uisprite_hp.fillAmount = (float)biginfo.hp/max_hp;
@@ -375,7 +378,7 @@ public class PetAction : MonoBehaviour {
 			SkillBuffRound sl = get_skill_buff_by_type(6);
 			int pc_dmg = (int)(dmg * throw_arr[0].combo_num);
 			if(sl != null){
-				pc_dmg = dmg + sl.hudun_hp;
+				pc_dmg = pc_dmg + sl.hudun_hp;
 			}
 			FightManager.throw_friut(pos,pc_dmg, throw_arr[0].type, pos_index, spd);
 			if(throw_arr[0].combo_num>1){

@@ -233,7 +233,7 @@ public class FubenNext : MonoBehaviour {
             return;
         }
         if (UserInfoManager.get_pets_num() > 0) {
-            int demand_tili = 6;
+            int demand_tili = battleinfo.jingying == 1 ? FubenManager.hard_mode_tili_cost : FubenManager.normal_mode_tili_cost;
             if (UserInfoManager.base_info.tili >= demand_tili) {//体力足够
                 if (XinShouYinDaoManager.is_need_yindao_new(4005130)) {
                     XinShouYinDaoManager.hide_yuan();

@@ -19,6 +19,24 @@ public class IJ : MonoBehaviour
 
     private int wait_index;
 
+    //NGUI's press, drag-over and release on a cell go to the board UIManager plays (the fight's or the gathering's)
+    void OnPress(bool isDown)
+    {
+        if (isDown)
+        {
+            MM.uim.click(gameObject);
+        }
+        else
+        {
+            MM.uim.OnRelease(gameObject);
+        }
+    }
+
+    void OnDragOver(GameObject go)
+    {
+        MM.uim.OnDrag(gameObject);
+    }
+
     public void init(int _i, int _j, int _type = 0, int _angle = 0)
     {
         i = _i;

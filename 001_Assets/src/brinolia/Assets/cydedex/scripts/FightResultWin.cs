@@ -348,7 +348,7 @@ public class FightResultWin: MonoBehaviour
 	
 	
 	void show_kaibaoxiang_panel(){
-		KaiBaoXiangManager.show_kaibaoxiang_panel_in_battle(drop02,get_drops_list,FightManager.battleinfo.id);
+		KaiBaoXiangManager.show_kaibaoxiang_panel_in_battle(drop02,get_drops_list,FightManager.battleinfo.id,true);
 	}
 	
 	

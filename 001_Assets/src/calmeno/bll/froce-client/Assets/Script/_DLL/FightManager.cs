@@ -516,6 +516,10 @@ public class FightManager:MonoBehaviour{
 		fp.add_friut(ij);
 	}
 	
+	public static void update_hp(int dmg) {
+		fp.update_hp(dmg);
+	}
+	
 	public static void add_my_hp_by_skill(int bfb) {
 		fp.add_my_hp_by_skill(bfb);
 	}
