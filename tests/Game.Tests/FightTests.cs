@@ -251,16 +251,18 @@ public class FightTests
 	{
 		enter(6500002, null);
 		PetAction water = enemy(1);
+		int def = water.def;
 		Func<Action, int> hit = act => { water.biginfo.hp = 100000; act(); return 100000 - water.biginfo.hp; };
-		Assert.Equal(95, hit(() => water.be_attack(4, 100)));
-		Assert.Equal(142, hit(() => water.be_attack(2, 100)));
-		Assert.Equal(190, hit(() => water.be_attack(4, 100, 0, 1, false, true)));
-		Assert.Equal(1, hit(() => water.be_attack(4, 3)));
-		Assert.Equal(165, hit(() => water.be_attack(4, 100, 3100004, 150, false, false, 20)));
+		Assert.Equal(100 - def, hit(() => water.be_attack(4, 100)));
+		Assert.Equal((100 - def) * 150 / 100, hit(() => water.be_attack(2, 100)));
+		Assert.Equal((100 - def) * 2, hit(() => water.be_attack(4, 100, 0, 1, false, true)));
+		Assert.Equal("-" + (100 - def) * 2, Boot.label(pets + "mc_num_dmg/pre_one_num_dmg_baoji(Clone)/Label"));
+		Assert.Equal((int)Math.Ceiling((def - 2) * 0.1), hit(() => water.be_attack(4, def - 2)));
+		Assert.Equal(150 + 20 - def, hit(() => water.be_attack(4, 100, 3100004, 150, false, false, 20)));
 		water.add_skill_buff(new SkillBuffRound(3100103, 1, 3, 2));
-		Assert.Equal(85, hit(() => water.be_attack(4, 100)));
+		Assert.Equal(100 - def - 10, hit(() => water.be_attack(4, 100)));
 		water.add_skill_buff(new SkillBuffRound(3100103, 1, 3, 5));
-		Assert.Equal(100, hit(() => water.be_attack(4, 100)));
+		Assert.Equal(100 - Math.Max(0, def - 10), hit(() => water.be_attack(4, 100)));
 		FightManager.ice_block_mode = true;
 		Assert.Equal(0, hit(() => water.be_attack(4, 100)));
 		FightManager.ice_block_mode = false;
