@@ -184,7 +184,7 @@ public class FubenTests
 		Boot.click("Panel_fight_result_lose/mc_center/btn_ok");
 		Engine.step();
 		lose(6500003, "btn_again");
-		Assert.True(Boot.ui("Panel_fight_result_lose") == null && Boot.ui("Panel_loading_fight") != null);
+		Assert.True(Boot.wait_for(() => Boot.ui("Panel_fight_result_lose") == null && Boot.shown("Panel_fight")));
 	}
 
 	// the lose panel as FightPets.final_lose opens it after the battle, then one of its buttons
