@@ -60,12 +60,12 @@ public partial class GameServer
 		return new cmd_res_6001 { boss_data = b, rankingdata = boss_ranking, my_ranking = boss_ranking.IndexOf(mine) + 1, my_rankingdata = mine };
 	}
 
-	// a fight's damage since its last report comes off the shared HP (no more than is left) and onto the player's row;
-	// the report that takes the last HP makes its player the killer; one with my_hp 0 starts the player's cooldown
+	// a fight's damage since its last report comes off the shared HP (no more than is left: none once it is dead) and
+	// onto the player's row; the report that takes the last HP makes its player the killer
 	CMD_RES_BASIC cmd_6002(cmd_req_6002 req)
 	{
 		ServerAccount a = user(req.user_id);
-		BossData b = boss_open();
+		BossData b = boss_now();
 		BossRankingData row = boss_ranking.Find(r => r.user_id == a.base_data.id);
 		if (row == null) boss_ranking.Add(row = new BossRankingData { user_id = a.base_data.id, boss_day = boss_day });
 		row.user_name = a.user.user_name;
@@ -73,8 +73,7 @@ public partial class GameServer
 		int dmg = Math.Max(0, Math.Min(req.boss_lose_hp, b.hp));
 		row.blood += dmg;
 		b.hp -= dmg;
-		if (req.my_hp <= 0) row.my_dead_time = (int)now();
-		if (b.hp <= 0) boss_killer = row;
+		if (b.hp <= 0 && boss_killer == null) boss_killer = row;
 		boss_ranking = boss_ranking.OrderByDescending(r => r.blood).ToList();
 		return new cmd_res_6002 { boss_data = boss_now() };
 	}
@@ -86,29 +85,33 @@ public partial class GameServer
 		return new cmd_res_6003 { boss_data = b, final_kill_id = boss_killer == null ? 0 : boss_killer.user_id, final_kill = boss_killer == null ? "" : boss_killer.user_name };
 	}
 
-	// 7003 type 8 (the diamonds paid): the player's cooldown after a death is over
+	// a boss battle lost (3011) starts the player's cooldown; 7003 type 8 (the diamonds paid) ends it
+	void boss_lost(ServerAccount a, int battle_id)
+	{
+		BossRankingData row = boss_ranking.Find(r => r.user_id == a.base_data.id);
+		if (row != null && battle_id == boss_battle_id) row.my_dead_time = (int)now();
+	}
+
 	void boss_cooldown_cleared(ServerAccount a)
 	{
 		BossRankingData row = boss_ranking.Find(r => r.user_id == a.base_data.id);
 		if (row != null) row.my_dead_time = 0;
 	}
 
-	// 3001's key battles: a trial (chapter 10001..19999) takes a trial key within today's tries of its chapter and counts
-	// the try in daily.shilian ("battle,n;..."); the boss battle takes a boss key while the boss can be fought. True when
-	// a key paid for the battle (no stamina then).
-	bool keyed_battle(ServerAccount a, BattleInfo b)
+	// 3001's key battles (no stamina): a trial (chapter 10001..19999) takes a trial key within today's tries of its
+	// chapter and counts the try in daily.shilian ("battle,n;..."); the boss battle takes a boss key while it can be fought
+	void keyed_battle(ServerAccount a, BattleInfo b)
 	{
 		if (b.chap_id > 10000 && b.chap_id < 20000) {
 			DailyData d = daily(a);
 			if (goods(d.shilian).Where(g => BattleInfo.getItem(g.item_id).chap_id == b.chap_id).Sum(g => g.item_num) >= trial_tries) throw new Refused(1182);
 			take(a, trial_key, 1, 1175);
 			d.shilian = count_up(d.shilian, b.id);
-			return true;
 		}
-		if (b.id != boss_battle_id) return false;
-		boss_open();
-		take(a, boss_key, 1, 1175);
-		return true;
+		else if (b.id == boss_battle_id) {
+			boss_open();
+			take(a, boss_key, 1, 1175);
+		}
 	}
 
 	// the console's `set USER_ID boss HH:MM-HH:MM` (the daily window; today's boss comes again at full HP) and

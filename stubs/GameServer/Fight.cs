@@ -40,6 +40,7 @@ public partial class GameServer
 		BattleInfo b = battle(req.battle_id);
 		int cost = tili_cost(b);
 		if (a.user.tili < cost) throw new Refused(err_no_tili);
+		keyed_battle(a, b);
 		a.user.tili -= cost;
 		a.fight_battle = b.id;
 		return new cmd_res_3001 { battle_id = b.id, cost_tili = cost, daily_data = daily(a) };
@@ -85,6 +86,7 @@ public partial class GameServer
 	{
 		ServerAccount a = user(req.user_id);
 		a.fight_battle = 0;
+		boss_lost(a, req.battle_id);
 		int n;
 		a.fight_losses.TryGetValue(req.battle_id, out n);
 		a.fight_losses[req.battle_id] = n + 1;

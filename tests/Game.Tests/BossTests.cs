@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -91,46 +92,144 @@ public class BossTests
 	}
 
 	[Fact]
-	public void after_a_death_the_boss_waits_its_cooldown_or_diamonds()
+	public void a_trial_takes_a_key_counts_the_try_and_its_win_is_stored()
 	{
 		ServerAccount a = Boot.enter_city(x => {
-			new_boss(-600, 3600);
+			x.user.exp = 12000;
 			x.daily.vip_daily_reward = 1;
-			x.bag[GameServer.boss_key] = 1;
-			damage(x, 100, 0);
+			x.bag[GameServer.trial_key] = 2;
+			foreach (PetData p in x.pets) p.pet_level = 30;
 		});
-		Boot.click("Panel_gongneng/boss");
+		Boot.click("Panel_gongneng/shilian");
+		Assert.True(Boot.wait_for(() => Boot.ui(start + "0") != null));
+		Boot.click(start + "0");
+		Boot.click(levels + "Panel_level/0");
+		Assert.True(Boot.wait_for(() => Boot.ui("Panel_fuben_next/mc_center/mc_other") != null));
+		Engine.run(1);
+		click_prefab("Panel_fuben_next/mc_center/mc_other", "prefab/pre_one_fuben_next_fight_jian");
+		Assert.True(Boot.wait_for(() => Boot.shown("Panel_xiao/0_0")));
+		Assert.Equal(1, Boot.server.have(a, GameServer.trial_key));
+		Assert.Equal("6510101,1", a.daily.shilian);
+		Assert.Equal(1, BagManager.get_item_num(GameServer.trial_key));
+		fight(() => Boot.shown("Panel_fight_result_win"), 20);
+		Assert.True(Boot.wait_for(() => a.fuben.Exists(f => f.chap_id == 10001)));
+		Assert.Matches("^6510101,[123]$", a.fuben.Find(f => f.chap_id == 10001).stars_string);
+	}
+
+	[Fact]
+	public void the_boss_is_fought_on_the_board_each_round_lowers_the_shared_hp_and_the_killer_wins()
+	{
+		ServerAccount rival = null;
+		ServerAccount a = enter_boss(x => {
+			rival = Boot.server.create(Guid.NewGuid().ToString(), "", "", "对手");
+			damage(rival, 6200);
+		});
+		click_sword();
+		Assert.True(Boot.wait_for(() => Boot.shown("Panel_xiao/0_0")));
+		Engine.run(4);
+		Assert.Equal(0, Boot.server.have(a, GameServer.boss_key));
+		Assert.Equal("40/6240", Boot.label("Panel_pets/mc_top/mc_blood/txt"));
+		fight(() => Boot.server.boss.hp < 40, 1);
+		Assert.Equal(40 - Boot.server.boss.hp, Boot.server.boss_ranking.Find(r => r.user_id == a.base_data.id).blood);
+
+		fight(() => Boot.shown("Panel_fight_result_win"), 20);
+		Assert.Equal(a.base_data.id, Boot.server.boss_killer.user_id);
+		Assert.Equal("最后一刀是:神秘人", Boot.label("Panel_alert_simple/bg/txt_title"));
+		Assert.True(Boot.wait_for(() => a.user.exp == 100));
+		Assert.Equal("1,200;2,20000;2300001,2", a.mails[a.mails.Count - 1].reward);
+		Assert.Equal("1,300;2,30000;2300001,3", rival.mails[rival.mails.Count - 1].reward);
+		Engine.run(3);
+		Boot.click("Panel_fight_result_win/mc_center/btn_ok");
+		Assert.True(Boot.wait_for(() => Boot.shown("Panel_kaibaoxiang")));
+		Boot.click("Panel_kaibaoxiang/btn_ok");
+		Assert.True(Boot.wait_for(() => Boot.ui(rows + "1") != null));
+		Assert.Equal("我的排名:2", Boot.label(bottom + "txt_paiming"));
+		Assert.False(Boot.ui(bottom + "mc_jian").transform.GetChild(0).gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void one_who_did_not_kill_the_boss_sees_a_win_without_rewards_and_goes_back_to_the_panel()
+	{
+		ServerAccount rival = null;
+		ServerAccount a = enter_boss(x => rival = Boot.server.create(Guid.NewGuid().ToString(), "", "", "对手"));
+		click_sword();
+		Assert.True(Boot.wait_for(() => Boot.shown("Panel_xiao/0_0")));
+		Engine.run(4);
+		fight(() => Boot.server.boss.hp < 6240, 1);
+		damage(rival, 9999);
+		Assert.True(Boot.wait_for(() => Boot.shown("Panel_fight_result_win"), 5));
+		Assert.Equal("最后一刀是:对手", Boot.label("Panel_alert_simple/bg/txt_title"));
+		Assert.InRange(FubenManager.get_star_by_battleid(6520001), 1, 3);
+		Engine.run(3);
+		Assert.Equal(0, a.user.exp);
+		Boot.click("Panel_fight_result_win/mc_center/btn_ok");
+		Assert.True(Boot.wait_for(() => Boot.label(bottom + "txt_paiming") == "我的排名:2"));
+	}
+
+	[Fact]
+	public void a_boss_battle_lost_waits_its_cooldown_or_diamonds_and_without_a_key_the_sword_offers_keys()
+	{
+		ServerAccount a = enter_boss(x => {
+			damage(x, 100);
+			Boot.server.command("{\"cmdid\":3011,\"user_id\":" + x.base_data.id + ",\"battle_id\":" + GameServer.boss_battle_id + "}");
+		});
 		Assert.True(Boot.wait_for(() => Boot.label(bottom + "txt_cooldown") != null));
 		Assert.StartsWith("00:00:", Boot.label(bottom + "txt_cooldown"));
 		click_sword();
 		Assert.Equal("花费20钻石立即再次挑战恶魔？", Boot.label("Panel_alert_pay/txt_content"));
 		Boot.click("Panel_alert_pay/btn_ok");
-		Assert.True(Boot.wait_for(() => a.user.diamond == 80));
+		Assert.True(Boot.wait_for(() => Boot.shown("Panel_xiao/0_0")));
+		Assert.Equal(80, a.user.diamond);
 		Assert.Equal(0, Boot.server.boss_ranking[0].my_dead_time);
+
+		Boot.enter_city(x => x.daily.vip_daily_reward = 1);
+		Boot.click("Panel_gongneng/boss");
+		Assert.True(Boot.wait_for(() => Boot.label(bottom + "txt_start_end") != null));
+		click_sword();
+		Engine.run(1);
+		Assert.Null(Boot.ui("Panel_loading_fight"));
+		Assert.True(Boot.shown(bottom + "mc/mc_btn_2"));
+		Boot.click(bottom + "mc/mc_btn_2/btn_get");
+		Assert.True(Boot.wait_for(() => Boot.label(bottom + "mc/mc_btn_3/txt") == "3"));
 	}
 
-	[Fact]
-	public void boss_over_names_the_killer_and_mails_each_rank_its_rewards()
+	// the boss's panel, today's boss open since 10 minutes, for an account with a key and the VIP gift taken
+	static ServerAccount enter_boss(Action<ServerAccount> setup)
 	{
-		ServerAccount rival = null;
 		ServerAccount a = Boot.enter_city(x => {
 			new_boss(-600, 3600);
-			rival = Boot.server.create(Guid.NewGuid().ToString(), "", "", "对手");
-			damage(rival, 1000);
-			damage(x, 9999);
+			x.daily.vip_daily_reward = 1;
+			x.bag[GameServer.boss_key] = 1;
+			setup(x);
 		});
-		Assert.Equal(a.base_data.id, Boot.server.boss_killer.user_id);
-		Assert.Equal("1,300;2,30000;2300001,3", a.mails[a.mails.Count - 1].reward);
-		Assert.Equal("1,200;2,20000;2300001,2", rival.mails[rival.mails.Count - 1].reward);
 		Boot.click("Panel_gongneng/boss");
-		Assert.True(Boot.wait_for(() => Boot.label("Panel_boss/mc_top/mc_blood/txt") == "0/6240"));
-		Assert.False(Boot.ui(bottom + "mc_jian").transform.GetChild(0).gameObject.activeSelf);
+		Assert.True(Boot.wait_for(() => Boot.label(bottom + "txt_start_end") != null));
+		return a;
 	}
 
-	// the sword (named after its prefab's path, so not found by Boot.ui's path)
+	// chains as the game's auto mode picks them, each after the board is free again, until done (at most max)
+	static void fight(Func<bool> done, int max)
+	{
+		for (int k = 0; k < max && !done(); k++) {
+			List<I_J> chain = FightMath.get_auto_xiao_list(Fight.map, Fight.ice_map, Fight.dang_map);
+			Engine.drag(chain.ConvertAll(c => Boot.ui("Panel_xiao/" + c.i + "_" + c.j)).ToArray());
+			Boot.wait_for(() => !Boot.ui("Panel_pets/mc_bottom/mc_black_box").GetComponent<BoxCollider>().enabled || done(), 20);
+			Engine.run(1.5f);
+		}
+		Assert.True(Boot.wait_for(done, 5));
+	}
+
 	static void click_sword()
 	{
-		Engine.click(Boot.ui(bottom + "mc_jian").transform.GetChild(0).gameObject);
+		click_prefab(bottom + "mc_jian", "prefab/pre_one_fuben_fight_jian");
+	}
+
+	// a child named after its prefab's path (so not found by Boot.ui's path)
+	static void click_prefab(string path, string name)
+	{
+		foreach (Transform t in Boot.ui(path).transform) {
+			if (t.name == name) Engine.click(t.gameObject);
+		}
 	}
 
 	static string[] rewards()
@@ -155,9 +254,9 @@ public class BossTests
 		Boot.server.boss = null;
 	}
 
-	// a fight's report of damage to the boss (what 6002 sends every round)
-	static void damage(ServerAccount a, int hp, int my_hp = 100)
+	// another player's fight reporting its damage to the boss (what 6002 sends every round)
+	static void damage(ServerAccount a, int hp)
 	{
-		Boot.server.command("{\"cmdid\":6002,\"user_id\":" + a.base_data.id + ",\"boss_lose_hp\":" + hp + ",\"my_hp\":" + my_hp + "}");
+		Boot.server.command("{\"cmdid\":6002,\"user_id\":" + a.base_data.id + ",\"boss_lose_hp\":" + hp + ",\"my_hp\":100}");
 	}
 }

@@ -510,7 +510,7 @@ public class FightPets : MonoBehaviour
 
     public void boss_dead(string final_kill)
     {
-        print("最后一刀是:"+final_kill);
+        Alert.simple_show("最后一刀是:"+final_kill);
         CancelInvoke("get_boss_hp_every_second");
         win_battle();
     }
@@ -1398,7 +1398,7 @@ public class FightPets : MonoBehaviour
             }
             else
             {
-                BagManager.show_result_win(new List<NumGoods>(), 1000,false);
+                BagManager.show_result_win(new List<NumGoods>(), mode,false);
             }
         }
         else

@@ -22,7 +22,7 @@ public class KaiBaoXiangManager : MonoBehaviour
 
 	public static List<List<NumGoods>> get_nine_to_three(List<NumGoods> get_goods){
 		List<List<NumGoods>> result = new List<List<NumGoods>>();
-		for(int str=0;str<9;str=str+3){
+		for(int str=0;str<get_goods.Count;str=str+3){
 			List<NumGoods> tm = new List<NumGoods>();
 			tm.Add(get_goods[str]);
 			tm.Add(get_goods[str+1]);

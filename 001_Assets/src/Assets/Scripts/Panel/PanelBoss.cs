@@ -426,6 +426,7 @@ public class PanelBoss : MonoBehaviour
 	{
 		FubenManager.come_from = 0;
 		FubenManager.which_battleid_drop_item = 0;
+		FightManager.init_pool();
 		FightManager.req_enter_fight(FightManager.battleinfo.id,0);
 		ZhuchengManager.destroy();
 		Destroy(gameObject);
