@@ -42,16 +42,6 @@ public partial class GameServer
 		return boss;
 	}
 
-	// the boss can be fought: alive and inside its window (the codes PanelBoss shows)
-	BossData boss_open()
-	{
-		BossData b = boss_now();
-		if (b.hp <= 0) throw new Refused(1085);
-		if (now() < b.boss_start_time) throw new Refused(1080);
-		if (now() > b.boss_end_time) throw new Refused(1082);
-		return b;
-	}
-
 	CMD_RES_BASIC cmd_6001(cmd_req_6001 req)
 	{
 		user(req.user_id);
@@ -100,6 +90,7 @@ public partial class GameServer
 
 	// 3001's key battles (no stamina): a trial (chapter 10001..19999) takes a trial key within today's tries of its
 	// chapter and counts the try in daily.shilian ("battle,n;..."); the boss battle takes a boss key while it can be fought
+	// (alive and inside its window: the codes PanelBoss shows)
 	void keyed_battle(ServerAccount a, BattleInfo b)
 	{
 		if (b.chap_id > 10000 && b.chap_id < 20000) {
@@ -109,7 +100,10 @@ public partial class GameServer
 			d.shilian = count_up(d.shilian, b.id);
 		}
 		else if (b.id == boss_battle_id) {
-			boss_open();
+			BossData boss = boss_now();
+			if (boss.hp <= 0) throw new Refused(1085);
+			if (now() < boss.boss_start_time) throw new Refused(1080);
+			if (now() > boss.boss_end_time) throw new Refused(1082);
 			take(a, boss_key, 1, 1175);
 		}
 	}

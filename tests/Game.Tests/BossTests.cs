@@ -100,6 +100,7 @@ public class BossTests
 			x.bag[GameServer.trial_key] = 2;
 			foreach (PetData p in x.pets) p.pet_level = 30;
 		});
+		UnityEngine.Random.rng = new System.Random(1);
 		Boot.click("Panel_gongneng/shilian");
 		Assert.True(Boot.wait_for(() => Boot.ui(start + "0") != null));
 		Boot.click(start + "0");
@@ -132,9 +133,10 @@ public class BossTests
 		fight(() => Boot.server.boss.hp < 40, 1);
 		Assert.Equal(40 - Boot.server.boss.hp, Boot.server.boss_ranking.Find(r => r.user_id == a.base_data.id).blood);
 
-		fight(() => Boot.shown("Panel_fight_result_win"), 20);
-		Assert.Equal(a.base_data.id, Boot.server.boss_killer.user_id);
+		fight(() => Boot.label("Panel_alert_simple/bg/txt_title") != null, 20);
 		Assert.Equal("最后一刀是:神秘人", Boot.label("Panel_alert_simple/bg/txt_title"));
+		Assert.Equal(a.base_data.id, Boot.server.boss_killer.user_id);
+		Assert.True(Boot.wait_for(() => Boot.shown("Panel_fight_result_win")));
 		Assert.True(Boot.wait_for(() => a.user.exp == 100));
 		Assert.Equal("1,200;2,20000;2300001,2", a.mails[a.mails.Count - 1].reward);
 		Assert.Equal("1,300;2,30000;2300001,3", rival.mails[rival.mails.Count - 1].reward);
@@ -157,8 +159,8 @@ public class BossTests
 		Engine.run(4);
 		fight(() => Boot.server.boss.hp < 6240, 1);
 		damage(rival, 9999);
+		Assert.True(Boot.wait_for(() => Boot.label("Panel_alert_simple/bg/txt_title") == "最后一刀是:对手", 3));
 		Assert.True(Boot.wait_for(() => Boot.shown("Panel_fight_result_win"), 5));
-		Assert.Equal("最后一刀是:对手", Boot.label("Panel_alert_simple/bg/txt_title"));
 		Assert.InRange(FubenManager.get_star_by_battleid(6520001), 1, 3);
 		Engine.run(3);
 		Assert.Equal(0, a.user.exp);
@@ -193,6 +195,27 @@ public class BossTests
 		Assert.True(Boot.wait_for(() => Boot.label(bottom + "mc/mc_btn_3/txt") == "3"));
 	}
 
+	[Fact]
+	public void the_server_limits_trial_tries_and_boss_entries_and_rewards_a_boss_that_outlived_its_window()
+	{
+		Boot.start();
+		new_boss(-600, 3600);
+		ServerAccount a = Boot.server.create(Guid.NewGuid().ToString(), "", "", "甲");
+		a.bag[GameServer.trial_key] = 9;
+		Func<int, string> enter = id => Boot.server.command("{\"cmdid\":3001,\"user_id\":" + a.base_data.id + ",\"battle_id\":" + id + "}");
+		for (int k = 0; k < 5; k++) Assert.Contains("\"error\":0", enter(6510101 + k % 2));
+		Assert.Contains("\"error\":1182", enter(6510103));
+		Assert.Contains("\"error\":0", enter(6510201));
+		Assert.Contains("\"error\":1175", enter(6520001));
+		a.bag[GameServer.boss_key] = 1;
+		damage(a, 100);
+		Boot.server.boss.boss_end_time = (int)Boot.server.now() - 1;
+		Assert.Contains("\"error\":1082", enter(6520001));
+		Assert.Equal(1, a.bag[GameServer.boss_key]);
+		Boot.server.command("{\"cmdid\":6003,\"user_id\":" + a.base_data.id + "}");
+		Assert.Equal("1,300;2,30000;2300001,3", Assert.Single(a.mails).reward);
+	}
+
 	// the boss's panel, today's boss open since 10 minutes, for an account with a key and the VIP gift taken
 	static ServerAccount enter_boss(Action<ServerAccount> setup)
 	{
@@ -202,6 +225,7 @@ public class BossTests
 			x.bag[GameServer.boss_key] = 1;
 			setup(x);
 		});
+		UnityEngine.Random.rng = new System.Random(1);
 		Boot.click("Panel_gongneng/boss");
 		Assert.True(Boot.wait_for(() => Boot.label(bottom + "txt_start_end") != null));
 		return a;
