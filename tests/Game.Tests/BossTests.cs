@@ -169,7 +169,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void a_boss_battle_lost_waits_its_cooldown_or_diamonds_and_without_a_key_the_sword_offers_keys()
+	public void a_lost_boss_battle_waits_its_cooldown_or_diamonds_and_below_level_15_or_without_a_key_the_entries_refuse()
 	{
 		ServerAccount a = enter_boss(x => {
 			damage(x, 100);
@@ -185,6 +185,11 @@ public class BossTests
 		Assert.Equal(0, Boot.server.boss_ranking[0].my_dead_time);
 
 		Boot.enter_city(x => x.daily.vip_daily_reward = 1);
+		Boot.click("Panel_gongneng/shilian");
+		Assert.True(Boot.wait_for(() => Boot.ui(start + "0") != null));
+		Boot.click(start + "0");
+		alert(1122);
+		Boot.click("Panel_shilian_start/mc_bottom/mc/btn_back");
 		Boot.click("Panel_gongneng/boss");
 		Assert.True(Boot.wait_for(() => Boot.label(bottom + "txt_start_end") != null));
 		click_sword();
