@@ -30,7 +30,7 @@ public partial class GameServer
 			res.money_data = pay(a, d.chouka_type, 100);
 		}
 		d.chouka_num++;
-		res.get_goods = roll(a, d.chouka_type, true, false, ref res.petdata);
+		if (!guide_draw(a, res)) res.get_goods = roll(a, d.chouka_type, true, false, ref res.petdata);
 		return res;
 	}
 

@@ -125,6 +125,7 @@ public class MainCityTests
 		Engine.step();
 		Boot.click("Panel_setup/btn_rename");
 		Assert.True(Boot.wait_for(() => Boot.ui("Panel_rename") != null && xmlLoader.pingbizi.Length > 0));
+		Engine.step();
 		Boot.click("Panel_rename/btn_touzi");
 		Assert.True(Boot.wait_for(() => NameInfo.getItems().Exists(n => Boot.label("Panel_rename/txt_name/Label").StartsWith(n.xing))));
 		foreach (string bad in new[] { "傻逼", "" }) {

@@ -58,10 +58,10 @@ public class PanelZhuangBei:MonoBehaviour{
 		
 		if(XinShouYinDaoManager.is_need_yindao_new(4005111)){
 			XinShouYinDaoManager.hide_yuan();
-			XinShouYinDaoManager.show_yuan(btn_ok.transform.position,true,100,100);
+			XinShouYinDaoManager.show_yuan(MathUtil.global_positon_to_yindao_localpostion(btn_ok.transform.position),true,100,100);
 
 		}else if(XinShouYinDaoManager.bool_yingdao_goto_fuben){
-			XinShouYinDaoManager.show_yuan(btn_ok.transform.position,true,100,100);
+			XinShouYinDaoManager.show_yuan(MathUtil.global_positon_to_yindao_localpostion(btn_ok.transform.position),true,100,100);
 		}
 
 	}
@@ -365,7 +365,7 @@ public class PanelZhuangBei:MonoBehaviour{
 	void show_yindao_goto_fuben(){
 		if(yindao_fuben!=null&&XinShouYinDaoManager.bool_yingdao_goto_fuben){
 			XinShouYinDaoManager.bool_yingdao_goto_fuben=false;
-			XinShouYinDaoManager.show_yuan(yindao_fuben.transform.position,true,100,100);
+			XinShouYinDaoManager.show_yuan(MathUtil.global_positon_to_yindao_localpostion(yindao_fuben.transform.position),true,100,100);
 		}
 	}
 	void click_one_fuben(GameObject go){

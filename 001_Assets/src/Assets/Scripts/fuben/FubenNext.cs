@@ -146,7 +146,7 @@ public class FubenNext : MonoBehaviour {
         UIUtil.showTxt(mc_other.Find("mc_tili").Find("txt_tili").gameObject, battleinfo.jingying == 1 ? FubenManager.hard_mode_tili_cost : FubenManager.normal_mode_tili_cost);
         if (UserInfoManager.base_info.user_level > 2 && battleinfo.chap_id == 1 && star > 0 && XinShouYinDaoManager.is_need_yindao_new(4005138)) {
             XinShouYinDaoManager.show(4005138);
-            XinShouYinDaoManager.show_yuan(mc_saodang.Find("btn_saodang").position, true, 100, 100);
+            XinShouYinDaoManager.show_yuan(MathUtil.global_positon_to_yindao_localpostion(mc_saodang.Find("btn_saodang").position), true, 100, 100);
             XinShouYinDaoManager.finish_yindao_new(4005138);
         }
     }

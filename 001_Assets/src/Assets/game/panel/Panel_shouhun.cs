@@ -61,7 +61,7 @@ public class PanelShouHun : MonoBehaviour {
             case 1033:
                 UserInfoManager.add_pet_info((cmd as cmd_res_1033).petdata);
                 UserInfoManager.update_money((cmd as cmd_res_1033).money_data);
-                XinShouYinDaoManager.show_yuan(mc_bottom.Find("btn_close").position,true,100,100);
+                XinShouYinDaoManager.show_yuan(MathUtil.global_positon_to_yindao_localpostion(mc_bottom.Find("btn_close").position),true,100,100);
             break;
         }
     }
@@ -226,7 +226,7 @@ public class PanelShouHun : MonoBehaviour {
         NGUITools.SetActive(mc_bottom.Find("mc_diamond_buy").gameObject,true);
         NGUITools.SetActive(mc_bottom.Find("btn_buy").gameObject,true);
         if(XinShouYinDaoManager.is_need_yindao_new(4005109)){
-            XinShouYinDaoManager.show_yuan(mc_bottom.Find("btn_buy").position,true,100,100);
+            XinShouYinDaoManager.show_yuan(MathUtil.global_positon_to_yindao_localpostion(mc_bottom.Find("btn_buy").position),true,100,100);
         }
     }
 
@@ -240,7 +240,7 @@ public class PanelShouHun : MonoBehaviour {
 
         PhpManager.request(new cmd_req_1033(LoginProcess.key_id,pet_id));
         if(XinShouYinDaoManager.is_need_yindao_new(4005109)){
-            XinShouYinDaoManager.show_yuan(mc_bottom.Find("btn_close").position,true,100,100);
+            XinShouYinDaoManager.show_yuan(MathUtil.global_positon_to_yindao_localpostion(mc_bottom.Find("btn_close").position),true,100,100);
         }
 
     }
