@@ -34,7 +34,7 @@ public class GuideTests
 		Boot.click("Panel_kaibaoxiang/btn_ok");
 		Assert.True(Boot.wait_for(() => Boot.shown("Panel_rename/btn_touzi") && UserInfoManager.my_pets.Count == 5 && a.user.zhengxing == "0,0,0,0,0"));
 		Assert.True(Boot.shown("Panel_topui") && Boot.shown("Panel_zhu_jie_mian"));
-		Assert.Contains("4005101", a.user.xinshou.Split(','));
+		Assert.True(holds(a, 4005101));
 		Assert.Empty(Engine.errors);
 	}
 
@@ -52,7 +52,7 @@ public class GuideTests
 		Assert.Equal(name, a.user.user_name);
 		Assert.Equal(name, Boot.label("Panel_topui/top/txt_name"));
 		Assert.Equal(0, a.user.diamond);
-		Assert.Contains("4005107", a.user.xinshou.Split(','));
+		Assert.True(holds(a, 4005107));
 		Assert.Equal(JuqingInfo.getItem(4005109).talk, Boot.label(talk + "/txt_talk"));
 		go_on("Panel_gongneng/chouka");
 	}
@@ -68,7 +68,7 @@ public class GuideTests
 			Assert.True(Boot.wait_for(() => circled(zhengxing + "panel_list/" + p)));
 			Boot.click(zhengxing + "panel_list/" + p);
 		}
-		Assert.True(Boot.wait_for(() => a.user.xinshou.EndsWith(",4005115,4005110")), a.user.xinshou);
+		Assert.True(Boot.wait_for(() => holds(a, 4005115, 4005110)));
 		Assert.True(circled(zhengxing + "btn_close"));
 		Boot.click(zhengxing + "btn_close");
 		Assert.True(Boot.wait_for(() => a.user.zhengxing == "4600001,4600002,4600003,4600004,4600005" && Boot.shown(talk)));
@@ -95,7 +95,7 @@ public class GuideTests
 		Boot.click("Panel_pet_info/pet_zhu/pet_zhuangbei/zhuangbei0");
 		Assert.True(Boot.wait_for(() => circled("Panel_zhuangbei/mc_first/btn_ok")));
 		Boot.click("Panel_zhuangbei/mc_first/btn_ok");
-		Assert.True(Boot.wait_for(() => a.user.xinshou.EndsWith(",4005111") && a.pets[0].item_hp == 2200001));
+		Assert.True(Boot.wait_for(() => holds(a, 4005111) && a.pets[0].item_hp == 2200001));
 		Assert.False(Boot.shown("Panel_yindao/mc_yuan"));
 	}
 
@@ -109,9 +109,10 @@ public class GuideTests
 		Assert.True(Boot.wait_for(() => Boot.shown(talk)));
 		Assert.Equal(JuqingInfo.getItem(4005117).talk, Boot.label(talk + "/txt_talk"));
 		go_on("Panel_gongneng/caiji");
-		Assert.True(Boot.wait_for(() => circled("Panel_caiji_start/mc_bottom/mc/btn_caiji") && a.user.xinshou.EndsWith(",4005117")));
+		Assert.True(Boot.wait_for(() => circled("Panel_caiji_start/mc_bottom/mc/btn_caiji") && holds(a, 4005117)));
 		Assert.True(Boot.wait_for(() => Boot.label("Panel_caiji_start/mc_bottom/mc/txt_cooldown") != null));
 		Engine.run(0.5f);
+		UnityEngine.Random.rng = new System.Random(16);
 		Boot.click("Panel_caiji_start/mc_bottom/mc/btn_caiji");
 		Assert.True(Boot.wait_for(() => Boot.ui("Panel_xiao/5_6") != null && Boot.ui("Panel_caiji/mc_bottom/tiao6") != null));
 		Caiji c = (Caiji)Boot.ui("Panel_caiji").GetComponent("Caiji");
@@ -119,7 +120,8 @@ public class GuideTests
 		Func<int, int, int, int, bool> any = (i, j, n, m) => c.map[i][j] >= 1 && c.map[i][j] <= 6 && c.map[n][m] == c.map[i][j];
 		foreach (int step in new int[] { 4005118, 4005119 }) {
 			for (int k = 0; k < 12 && !Boot.shown(talk); k++) {
-				Engine.drag(chain(goods) ?? chain(any));
+				GameObject[] road = chain(goods) ?? chain(any);
+				if (road != null) Engine.drag(road);
 				Engine.run(3);
 			}
 			Assert.Equal(JuqingInfo.getItem(step).talk, Boot.label(talk + "/txt_talk"));
@@ -130,12 +132,14 @@ public class GuideTests
 		Boot.click("Panel_caiji/mc_top/toplan/gongju");
 		Assert.True(circled("Panel_caiji/mc_top/Panel_goods/all_goods/goods2110004"));
 		Boot.click("Panel_caiji/mc_top/Panel_goods/all_goods/goods2110004");
-		Assert.True(Boot.wait_for(() => Boot.shown(talk) && a.user.xinshou.EndsWith(",4005119,4005133")));
+		Assert.True(Boot.wait_for(() => Boot.shown(talk) && holds(a, 4005119, 4005133)));
 		Assert.Equal(JuqingInfo.getItem(4005133).talk, Boot.label(talk + "/txt_talk"));
 		Boot.click(talk);
+		Boot.click("Panel_alert_pay/btn_cancel");
+		Engine.step();
 		Boot.click("Panel_caiji/mc_top/toplan/btn_pause");
 		Boot.click("Panel_alert_pay/btn_ok");
-		Assert.True(Boot.wait_for(() => Boot.shown(talk) && a.user.xinshou.EndsWith(",4005134")));
+		Assert.True(Boot.wait_for(() => Boot.shown(talk) && holds(a, 4005134)));
 		Assert.Equal(JuqingInfo.getItem(4005134).talk, Boot.label(talk + "/txt_talk"));
 	}
 
@@ -223,6 +227,12 @@ public class GuideTests
 		Transform yuan = Boot.ui("Panel_yindao").transform.Find("mc_yuan");
 		Vector3 at = Boot.ui("Panel_yindao").transform.InverseTransformPoint(go == null ? Vector3.zero : go.transform.position);
 		return go != null && yuan.gameObject.activeSelf && Vector3.Distance(at, yuan.localPosition) < 0.01f;
+	}
+
+	// the server holds these guide steps of the account
+	static bool holds(ServerAccount a, params int[] steps)
+	{
+		lock (Boot.server) return Array.TrueForAll(steps, id => Array.IndexOf(a.user.xinshou.Split(','), id + "") >= 0);
 	}
 
 	static List<object> listen(string eventname)

@@ -12,8 +12,8 @@ public class XinShouYinDaoManager
 
 	static int current_id;
 
-	//the steps a new account walks from the home page, in order, each with the player level it waits for; the panels
-	//the steps open show the rest (their callers)
+	//the steps a new account walks from the home page, in order; one with a level above 1 comes at that level only, as
+	//its callers show it (the panels the steps open show the rest)
 	static int[,] steps = { { 4005101, 1 }, { 4005107, 1 }, { 4005109, 1 }, { 4005110, 1 }, { 4005130, 1 }, { 4005111, 1 },
 		{ 4005116, 3 }, { 4005117, 3 }, { 4005121, 8 }, { 4005123, 10 }, { 4005124, 15 } };
 
@@ -30,10 +30,7 @@ public class XinShouYinDaoManager
 		PhpManager.publisher.OnPublish -= cmd_res;
 		PhpManager.publisher.OnPublish += cmd_res;
 		for (int i = 0; i < steps.GetLength(0); i++) {
-			if (is_need_yindao_new(steps[i, 0])) {
-				if (steps[i, 1] > UserInfoManager.base_info.user_level) {
-					return;
-				}
+			if (is_need_yindao_new(steps[i, 0]) && (steps[i, 1] == 1 || steps[i, 1] == UserInfoManager.base_info.user_level)) {
 				if (steps[i, 0] == 4005101) {
 					enter_first_battle();
 				} else {
