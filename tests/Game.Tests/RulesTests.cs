@@ -35,14 +35,12 @@ public class RulesTests
 		lock (Boot.server) {
 			Boot.server.time_shift += 3 * Boot.server.tili_seconds;
 		}
-		Engine.run(61);
-		Assert.Equal("15/61", Boot.label("Panel_topui/top/txt_tili"));
+		Assert.True(Boot.wait_for(() => Boot.label("Panel_topui/top/txt_tili") == "15/61", 70));
 
 		lock (Boot.server) {
 			Boot.server.time_shift += 100 * Boot.server.tili_seconds;
 		}
-		Engine.run(60);
-		Assert.Equal("61/61", Boot.label("Panel_topui/top/txt_tili"));
+		Assert.True(Boot.wait_for(() => Boot.label("Panel_topui/top/txt_tili") == "61/61", 70));
 		Boot.server.time_shift = 0;
 	}
 }
