@@ -133,10 +133,7 @@ public partial class GameServer
 			give(a, config.pet_update_star_need_id, req.item_num);
 		}
 		else if (pet != null) {
-			res.petdata = new PetData { id = a.pets.Count == 0 ? 1 : a.pets[a.pets.Count - 1].id + 1, user_id = a.base_data.id,
-				pet_id = pet.id, pet_level = 1, star = pet.star, skill_level = 1 };
-			a.pets.Add(res.petdata);
-			a.user.zhanli += UserInfoManager.get_zhanli_from_pet(pet.id);
+			res.petdata = add_pet(a, pet.id);
 		}
 		else {
 			give(a, req.item_id, req.item_num);

@@ -95,17 +95,19 @@ public partial class GameServer
 			give(a, prize.item_id, prize.item_num);
 			return new NumGoods { item_id = prize.item_id, item_num = prize.item_num };
 		}
-		Pet_baseInfo info = Pet_baseInfo.getItem(prize.item_id);
-		pet = new PetData { pet_id = info.id, user_id = 0, pet_level = 1, star = info.star, skill_level = 1 };
-		if (a.pets.Exists(p => p.pet_id == info.id)) {
-			give(a, info.zhaohuan_id, info.zhaohuan_num);
-			return new NumGoods { item_id = info.zhaohuan_id, item_num = info.zhaohuan_num };
+		return deal_pet(a, Pet_baseInfo.getItem(prize.item_id), ref pet);
+	}
+
+	// a prize pet: a new one joins the account (null back); one it owns comes as its souls (back), shown with user_id 0
+	NumGoods deal_pet(ServerAccount a, Pet_baseInfo info, ref PetData pet)
+	{
+		if (!a.pets.Exists(p => p.pet_id == info.id)) {
+			pet = add_pet(a, info.id);
+			return null;
 		}
-		pet.id = a.pets.Count + 1;
-		pet.user_id = a.base_data.id;
-		a.pets.Add(pet);
-		a.user.zhanli += UserInfoManager.get_zhanli_from_pet(info.id);
-		return null;
+		pet = new PetData { pet_id = info.id, user_id = 0, pet_level = 1, star = info.star, skill_level = 1 };
+		give(a, info.zhaohuan_id, info.zhaohuan_num);
+		return new NumGoods { item_id = info.zhaohuan_id, item_num = info.zhaohuan_num };
 	}
 }
 

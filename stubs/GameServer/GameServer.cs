@@ -309,8 +309,7 @@ public partial class GameServer
 				if (p.type == type && p.is_bad == 0 && (pick == null || p.id < pick.id)) pick = p;
 			}
 			if (pick == null) continue;
-			a.pets.Add(new PetData { id = a.pets.Count + 1, user_id = id, pet_id = pick.id, pet_level = 1, star = pick.star, skill_level = 1 });
-			a.user.zhanli += UserInfoManager.get_zhanli_from_pet(pick.id);
+			add_pet(a, pick.id);
 			slots[type - 1] = pick.id + "";
 		}
 		a.user.zhengxing = string.Join(",", slots);
@@ -381,6 +380,19 @@ public partial class GameServer
 	{
 		if (num < 0 || have(a, item_id) < num) throw new Refused(code);
 		give(a, item_id, -num);
+	}
+
+	// a new pet of a pet_base id (the callers refuse one already owned, or turn it into souls): the next key id, level 1,
+	// no exp, quality 0, its base star, skill level 1; its power adds to the account's
+	public PetData add_pet(ServerAccount a, int pet_id)
+	{
+		Pet_baseInfo info = Pet_baseInfo.getItem(pet_id);
+		if (info == null || info.is_bad != 0) throw new Refused(err_refused);
+		PetData p = new PetData { id = a.pets.Count == 0 ? 1 : a.pets[a.pets.Count - 1].id + 1, user_id = a.base_data.id,
+			pet_id = pet_id, pet_level = 1, star = info.star, skill_level = 1 };
+		a.pets.Add(p);
+		a.user.zhanli += UserInfoManager.get_zhanli_from_pet(pet_id);
+		return p;
 	}
 
 	public static MoneyData money(ServerAccount a)

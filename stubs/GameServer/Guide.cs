@@ -11,13 +11,7 @@ public partial class GameServer
 		ChouKaData d = res.chouka_data;
 		if (Array.IndexOf(a.user.xinshou.Split(','), "4005109") >= 0 || d.chouka_num != 1) return false;
 		Pet_baseInfo info = Pet_baseInfo.getItem(d.chouka_type == 2 ? 4600003 : 4600004);
-		if (!a.pets.Exists(p => p.pet_id == info.id)) {
-			res.petdata = add_pet(a, info.id);
-			return true;
-		}
-		res.petdata = new PetData { pet_id = info.id, pet_level = 1, star = info.star, skill_level = 1 };
-		give(a, info.zhaohuan_id, info.zhaohuan_num);
-		res.get_goods = new NumGoods { item_id = info.zhaohuan_id, item_num = info.zhaohuan_num };
+		res.get_goods = deal_pet(a, info, ref res.petdata);
 		return true;
 	}
 }

@@ -30,10 +30,7 @@ public partial class GameServer
 		if (!pet_cards.TryGetValue(req.pet_id, out card)) throw new Refused(1111);
 		if (a.pets.Exists(p => p.pet_id == req.pet_id)) throw new Refused(1186);
 		take(a, card, 1, 1111);
-		PetData pet = new PetData { id = a.pets.Count == 0 ? 1 : a.pets[a.pets.Count - 1].id + 1, user_id = a.base_data.id,
-			pet_id = req.pet_id, pet_level = 1, star = Pet_baseInfo.getItem(req.pet_id).star, skill_level = 1 };
-		a.pets.Add(pet);
-		return new cmd_res_1032 { petdata = pet, numgoods = new NumGoods { item_id = card, item_num = have(a, card) } };
+		return new cmd_res_1032 { petdata = add_pet(a, req.pet_id), numgoods = new NumGoods { item_id = card, item_num = have(a, card) } };
 	}
 
 	// the shop opens (nothing in its reply)

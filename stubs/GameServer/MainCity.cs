@@ -25,12 +25,7 @@ public partial class GameServer
 		Pet_baseInfo info = Pet_baseInfo.getItem(4600000 + req.chouka_type);
 		if (info == null) throw new Refused(err_refused);
 		if (a.pets.Exists(p => p.pet_id == info.id)) throw new Refused(err_pet_owned);
-		int key = 0;
-		foreach (PetData p in a.pets) key = Math.Max(key, p.id);
-		PetData pet = new PetData { id = key + 1, user_id = a.base_data.id, pet_id = info.id, pet_level = 1, star = info.star, skill_level = 1 };
-		a.pets.Add(pet);
-		a.user.zhanli += UserInfoManager.get_zhanli_from_pet(info.id);
-		return new cmd_res_1008 { petdata = pet };
+		return new cmd_res_1008 { petdata = add_pet(a, info.id) };
 	}
 
 	// the head: 0 or the res_id of a pet the account owns

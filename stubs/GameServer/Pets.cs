@@ -14,17 +14,6 @@ public partial class GameServer
 		return p;
 	}
 
-	// a new pet of a pet_base id (the callers refuse one already owned, 1186): level 1, no exp, quality 0, its base star, skill level 1
-	PetData add_pet(ServerAccount a, int pet_id)
-	{
-		Pet_baseInfo info = Pet_baseInfo.getItem(pet_id);
-		if (info == null || info.is_bad != 0) throw new Refused(err_refused);
-		PetData p = new PetData { id = a.pets.Count == 0 ? 1 : a.pets[a.pets.Count - 1].id + 1, user_id = a.base_data.id,
-			pet_id = pet_id, pet_level = 1, star = info.star, skill_level = 1 };
-		a.pets.Add(p);
-		return p;
-	}
-
 	// feed: the food's food_exp each, exp kept at Pet_expInfo(4200000 + player level).total, level by the game's rule
 	// (PetManager.get_pet_level_by_exp) but not above the player's; a pet already full refuses (1063), no food 1058
 	CMD_RES_BASIC cmd_1012(cmd_req_1012 req)
