@@ -97,7 +97,7 @@ public partial class GameServer
 			DailyData d = daily(a);
 			if (goods(d.shilian).Where(g => BattleInfo.getItem(g.item_id).chap_id == b.chap_id).Sum(g => g.item_num) >= trial_tries) throw new Refused(1182);
 			take(a, trial_key, 1, 1175);
-			d.shilian = count_up(d.shilian, b.id);
+			d.shilian = counted(d.shilian, b.id);
 		}
 		else if (b.id == boss_battle_id) {
 			BossData boss = boss_now();

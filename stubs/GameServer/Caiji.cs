@@ -7,7 +7,6 @@ public partial class GameServer
 	public const int caiji_cooldown = 600;          // seconds from a round's start until the next may start
 	public const int wood_id = 2100005;             // what an upgrade costs besides gold
 	public const int chest_num = 3;                 // a chest holds this many of one good
-	System.Random chest_rng = new System.Random();
 
 	// today's counters and stamina, as a round loads
 	CMD_RES_BASIC cmd_2000(cmd_req_2000 req)
@@ -93,7 +92,7 @@ public partial class GameServer
 		ServerAccount a = user(req.user_id);
 		List<int> w = xmlMng.get_bfb_arr_caiji(Caiji.season(a.user.user_level < 20 ? 1 : a.user.user_level / 10));
 		w[0] = 0;
-		int r = chest_rng.Next(w.Sum()), k = 0;
+		int r = random.Next(w.Sum()), k = 0;
 		while (r >= w[k]) r -= w[k++];
 		List<NumGoods> rewards = new List<NumGoods> { new NumGoods { item_id = 2100001 + k, item_num = chest_num } };
 		daily(a).farm_baoxiang++;

@@ -67,11 +67,7 @@ public partial class GameServer
 	CMD_RES_BASIC cmd_3006(cmd_req_3006 req)
 	{
 		ServerAccount a = user(req.user_id);
-		FubenData fd = a.fuben.Find(f => f.chap_id == req.chap_id && f.jingying == req.jingying);
-		if (fd == null) {
-			fd = new FubenData { user_id = a.base_data.id, chap_id = req.chap_id, jingying = req.jingying, stars_string = "" };
-			a.fuben.Add(fd);
-		}
+		FubenData fd = fuben_data(a, req.chap_id, req.jingying);
 		List<string> stars = new List<string>(fd.stars_string.Split(';', StringSplitOptions.RemoveEmptyEntries));
 		int k = stars.FindIndex(s => s.Split(',')[0] == req.fuben_small + "");
 		int star = Math.Min(3, req.fuben_star);

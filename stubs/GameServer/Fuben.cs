@@ -7,7 +7,6 @@ using System.Collections.Generic;
 public partial class GameServer
 {
 	public const int err_no_tili = 1201;
-	static readonly Random shuffle_random = new Random();
 
 	// the chapter's FubenData (chap, jingying), made on first use
 	public FubenData fuben_data(ServerAccount a, int chap_id, int jingying)
@@ -30,22 +29,6 @@ public partial class GameServer
 		return n;
 	}
 
-	// "id,n;id,n" daily counters (jingying_sao, jingying_buy): the count of one id, and the list with it one higher
-	static int count_in(string list, int id)
-	{
-		NumGoods one = goods(list).Find(g => g.item_id == id);
-		return one == null ? 0 : one.item_num;
-	}
-
-	static string count_up(string list, int id)
-	{
-		List<NumGoods> all = goods(list);
-		NumGoods one = all.Find(g => g.item_id == id);
-		if (one == null) all.Add(one = new NumGoods { item_id = id, item_num = 0 });
-		one.item_num++;
-		return string.Join(";", all.ConvertAll(g => g.item_id + "," + g.item_num));
-	}
-
 	// the nine boxes of a battle's chest: its KaibaoxiangInfo row's three tiers, each shuffled (the first three opens
 	// are free and come from the first tier)
 	public List<NumGoods> nine_boxes(BattleInfo b, bool drop02)
@@ -55,7 +38,7 @@ public partial class GameServer
 		foreach (string tier in new string[] { row.baoxiang1, row.baoxiang2, row.baoxiang3 }) {
 			List<NumGoods> three = goods(tier);
 			for (int i = three.Count - 1; i > 0; i--) {
-				int j = shuffle_random.Next(i + 1);
+				int j = random.Next(i + 1);
 				NumGoods t = three[i]; three[i] = three[j]; three[j] = t;
 			}
 			nine.AddRange(three);
@@ -71,14 +54,14 @@ public partial class GameServer
 		BattleInfo b = BattleInfo.getItem(req.battle_id);
 		if (b == null || stars(fuben_data(a, b.chap_id, b.jingying), b.id) <= 0) throw new Refused(1108);
 		DailyData d = daily(a);
-		if (count_in(d.jingying_sao, b.id) >= VipInfo.getItem(4001 + a.user.vip).chongzhijingying_cishu) throw new Refused(1088);
-		int tili = b.jingying == 1 ? FubenManager.hard_mode_tili_cost : FubenManager.normal_mode_tili_cost;
+		if (count(d.jingying_sao, b.id) >= VipInfo.getItem(4001 + a.user.vip).chongzhijingying_cishu) throw new Refused(1088);
+		int tili = tili_cost(b);
 		if (a.user.tili < tili) throw new Refused(err_no_tili);
 		take(a, 2400013, 1, 1183);
 		a.user.tili -= tili;
 		give(a, 3, b.exp01);
 		give(a, UserInfoManager.gold_id, b.money01);
-		d.jingying_sao = count_up(d.jingying_sao, b.id);
+		d.jingying_sao = counted(d.jingying_sao, b.id);
 		bool drop02 = b.jingying == 1 && b.drop02_id != "";
 		return new cmd_res_3010 {
 			money_data = money(a), daily_data = d, total_tili = a.user.tili, exp = b.exp01, gold = b.money01,

@@ -9,8 +9,6 @@ using System.Collections.Generic;
 
 public partial class GameServer
 {
-	Random chouka_random = new Random();
-
 	CMD_RES_BASIC cmd_1027(cmd_req_1027 req)
 	{
 		ServerAccount a = user(req.user_id);
@@ -86,11 +84,11 @@ public partial class GameServer
 				weight[i] = groups[i] != "" && (i > 0 || pets) && i < bfb.Length ? int.Parse(bfb[i]) : 0;
 				total += weight[i];
 			}
-			int r = chouka_random.Next(total);
+			int r = random.Next(total);
 			while (r >= weight[group]) r -= weight[group++];
 		}
 		List<NumGoods> pool = goods(groups[group]);
-		NumGoods prize = pool[chouka_random.Next(pool.Count)];
+		NumGoods prize = pool[random.Next(pool.Count)];
 		if (group > 0) {
 			give(a, prize.item_id, prize.item_num);
 			return new NumGoods { item_id = prize.item_id, item_num = prize.item_num };

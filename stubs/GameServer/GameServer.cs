@@ -28,6 +28,7 @@ public partial class GameServer
 	public int tili_seconds = 300;                   // one stamina point comes back every tili_seconds
 	public int start_gold = 1000, start_diamond = 100;
 	public HashSet<string> paid_orders = new HashSet<string>();   // "user_id,chongzhi_xml_id", set only by mark_paid
+	static readonly Random random = new Random();                 // the draws, chests and names (under the server's lock)
 
 	HttpListener listener;
 	Thread thread;

@@ -161,7 +161,8 @@ public partial class GameServer
 		return int.Parse(arr[Math.Min(n, arr.Length - 1)]);
 	}
 
-	// the daily "id,n;id,n" counters (item_buy, jingying_buy)
+	// the daily "id,n;id,n" counters (item_buy, jingying_buy, jingying_sao, shilian): the count of one id, and the list
+	// with it one higher
 	static int count(string list, int id)
 	{
 		foreach (NumGoods g in goods(list)) {

@@ -7,7 +7,6 @@ public partial class GameServer
 	// the gift codes the server holds, each with the YoujianInfo row whose mail brings its reward
 	static readonly Dictionary<string, int> libaoma_codes = new Dictionary<string, int> { { "PET88888", 8050030 }, { "HAPPYPET", 8050030 } };
 	public const int err_libaoma_used = 1165, err_already_signed = 1088, err_pet_owned = 1186;
-	static readonly Random random = new Random();
 
 	// GM: money, exp and stamina (ids below 10) or items, as give() adds them; the answer is what was added
 	CMD_RES_BASIC cmd_100001(cmd_req_100001 req)
