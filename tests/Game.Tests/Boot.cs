@@ -51,21 +51,22 @@ public static class Boot
 
 	public static string prefs_folder { get { return Application.persistentDataPath; } }
 
-	// an object under Panel_ui, without creating placeholder children
+	// an object under Panel_ui, without creating placeholder children (a name may hold a '/', as the game names some
+	// objects after their prefab's path)
 	public static GameObject ui(string path)
 	{
 		GameObject root = GameObject.Find("Panel_ui");
-		if (root == null) return null;
-		Transform t = root.transform;
-		foreach (string part in path.Split('/')) {
-			Transform next = null;
-			foreach (Transform c in t) {
-				if (c.name == part) next = c;
-			}
-			if (next == null) return null;
-			t = next;
+		return root == null ? null : ui(root.transform, path);
+	}
+
+	static GameObject ui(Transform t, string rest)
+	{
+		GameObject found = null;
+		foreach (Transform c in t) {
+			GameObject go = rest == c.name ? c.gameObject : rest.StartsWith(c.name + "/") ? ui(c, rest.Substring(c.name.Length + 1)) : null;
+			if (go != null) found = go;
 		}
-		return t.gameObject;
+		return found;
 	}
 
 	public static bool shown(string path)
@@ -86,6 +87,15 @@ public static class Boot
 		GameObject go = ui(path);
 		Assert.True(go != null, "no " + path);
 		Engine.click(go);
+	}
+
+	// the alert of an Error_tip id shows; its OK closes it
+	public static void alert(int code)
+	{
+		Assert.True(wait_for(() => shown("Panel_alert")));
+		Assert.Equal(Error_tipInfo.getItem(code).tips, label("Panel_alert/txt_content"));
+		click("Panel_alert/btn_ok");
+		Engine.step();
 	}
 
 	public static bool wait_for(Func<bool> cond, float seconds = 10)

@@ -45,7 +45,7 @@ public class BossTests
 		Assert.Equal(10, a.user.diamond);
 
 		Boot.click(levels + "Panel_level/2");
-		alert(1141);
+		Boot.alert(1141);
 		Boot.click(levels + "Panel_level/0");
 		Assert.True(Boot.wait_for(() => Boot.label("Panel_fuben_next/mc_center/mc_other/mc_step/txt") == "20"));
 	}
@@ -87,7 +87,7 @@ public class BossTests
 		Assert.True(Boot.wait_for(() => Boot.label(bottom + "txt_cooldown_boss") != null));
 		Assert.StartsWith("00:00:0", Boot.label(bottom + "txt_cooldown_boss"));
 		click_sword();
-		alert(1080);
+		Boot.alert(1080);
 		Assert.True(Boot.wait_for(() => Boot.label(bottom + "txt_cooldown_boss") == "", 5));
 	}
 
@@ -107,7 +107,7 @@ public class BossTests
 		Boot.click(levels + "Panel_level/0");
 		Assert.True(Boot.wait_for(() => Boot.ui("Panel_fuben_next/mc_center/mc_other") != null));
 		Engine.run(1);
-		click_prefab("Panel_fuben_next/mc_center/mc_other", "prefab/pre_one_fuben_next_fight_jian");
+		Boot.click("Panel_fuben_next/mc_center/mc_other/prefab/pre_one_fuben_next_fight_jian");
 		Assert.True(Boot.wait_for(() => Boot.shown("Panel_xiao/0_0")));
 		Assert.Equal(1, Boot.server.have(a, GameServer.trial_key));
 		Assert.Equal("6510101,1", a.daily.shilian);
@@ -188,7 +188,7 @@ public class BossTests
 		Boot.click("Panel_gongneng/shilian");
 		Assert.True(Boot.wait_for(() => Boot.ui(start + "0") != null));
 		Boot.click(start + "0");
-		alert(1122);
+		Boot.alert(1122);
 		Boot.click("Panel_shilian_start/mc_bottom/mc/btn_back");
 		Boot.click("Panel_gongneng/boss");
 		Assert.True(Boot.wait_for(() => Boot.label(bottom + "txt_start_end") != null));
@@ -250,28 +250,12 @@ public class BossTests
 
 	static void click_sword()
 	{
-		click_prefab(bottom + "mc_jian", "prefab/pre_one_fuben_fight_jian");
-	}
-
-	// a child named after its prefab's path (so not found by Boot.ui's path)
-	static void click_prefab(string path, string name)
-	{
-		foreach (Transform t in Boot.ui(path).transform) {
-			if (t.name == name) Engine.click(t.gameObject);
-		}
+		Boot.click(bottom + "mc_jian/prefab/pre_one_fuben_fight_jian");
 	}
 
 	static string[] rewards()
 	{
 		return Array.ConvertAll(Boot.ui("Panel_alert_ok_pic/Panel_rewards").GetComponentsInChildren<UILabel>(false), l => l.text);
-	}
-
-	static void alert(int code)
-	{
-		Assert.True(Boot.wait_for(() => Boot.shown("Panel_alert")));
-		Assert.Equal(Error_tipInfo.getItem(code).tips, Boot.label("Panel_alert/txt_content"));
-		Boot.click("Panel_alert/btn_ok");
-		Engine.step();
 	}
 
 	// today's boss again at full HP, its window from `from` to `to` seconds from now

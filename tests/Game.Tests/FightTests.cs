@@ -28,7 +28,7 @@ public class FightTests
 		Assert.Equal(5, Boot.ui(pets + "mc_my").transform.childCount);
 		Assert.Equal(2, Boot.ui(pets + "mc_other").transform.childCount);
 		Assert.Equal(1, SoManager.GetInt("9000002"));
-		Assert.NotNull(child("Panel_pets/mc_bottom/xp_art", "prefab/pre_one_vs"));
+		Assert.NotNull(Boot.ui("Panel_pets/mc_bottom/xp_art/prefab/pre_one_vs"));
 		play(find_chain(3, null, t => true));
 		Assert.Equal("9", steps());
 	}
@@ -128,7 +128,7 @@ public class FightTests
 	{
 		enter(6500001, s => s.user.zhengxing = "0,0,0,0,4600005");
 		for (int k = 0; k < 12 && !FightManager.baozou_mode; k++) play(find_chain(3, null, t => true));
-		Assert.True(Boot.wait_for(() => child("Panel_pets/mc_bottom/xp_art", "prefab/pre_baozou_bg") != null, 2));
+		Assert.True(Boot.wait_for(() => Boot.ui("Panel_pets/mc_bottom/xp_art/prefab/pre_baozou_bg") != null, 2));
 		Assert.Equal(3, FightManager.hebing);
 		List<GameObject> chain = find_chain(3, null, t => true);
 		IJ tool = chain[2].GetComponent<IJ>();
@@ -328,21 +328,11 @@ public class FightTests
 	{
 		GameObject next = ModuleManager.loadModule("Panel_fuben_next");
 		((FubenNext)next.GetComponent("FubenNext")).init(battle_id);
-		Func<GameObject> sword = () => child("Panel_fuben_next/mc_center/mc_other", "prefab/pre_one_fuben_next_fight_jian");
+		Func<GameObject> sword = () => Boot.ui("Panel_fuben_next/mc_center/mc_other/prefab/pre_one_fuben_next_fight_jian");
 		Assert.True(Boot.wait_for(() => sword() != null));
 		Engine.run(1);
 		Engine.click(sword());
 		Engine.run(1);
-	}
-
-	static GameObject child(string path, string name)
-	{
-		GameObject go = Boot.ui(path);
-		if (go == null) return null;
-		foreach (Transform t in go.transform) {
-			if (t.name == name) return t.gameObject;
-		}
-		return null;
 	}
 
 	static GameObject cell(int i, int j)

@@ -21,10 +21,10 @@ public class FubenTests
 		Assert.Equal("baoxiang1", sprite(map + "baoxiang/qi_anm/baoxiang"));
 
 		Boot.click(top + "mc_hard_or_easy");
-		alert(1123);
+		Boot.alert(1123);
 		Boot.click(map + "baoxiang");
 		Boot.click("Panel_baoxiang/btn_long");
-		alert(1134);
+		Boot.alert(1134);
 	}
 
 	[Fact]
@@ -34,7 +34,7 @@ public class FubenTests
 		Boot.click("Panel_zhu_jie_mian/build/mc_fuben");
 		Assert.Equal("第二章 火山峡谷", Boot.label(top + "txt_title"));
 		Boot.click(top + "btn_right");
-		alert(1128);
+		Boot.alert(1128);
 		Boot.click(top + "btn_left");
 		Assert.Equal("第一章 萌宠森林", Boot.label(top + "txt_title"));
 
@@ -68,7 +68,7 @@ public class FubenTests
 		Assert.True(Boot.shown(next + "mc_tiaojian/gou") && !Boot.shown(next + "mc_lock"));
 		Assert.Equal("0/5", Boot.label(next + "mc_saodang/txt_today_free"));
 		Boot.click(next + "mc_saodang/btn_saodang");
-		alert(1088);
+		Boot.alert(1088);
 		Boot.click(next + "mc_saodang/btn_buy");
 		Assert.Equal("花费10钻石重置今日挑战次数？", Boot.label("Panel_alert_pay/txt_content"));
 		Boot.click("Panel_alert_pay/btn_cancel");
@@ -78,10 +78,8 @@ public class FubenTests
 		open_details(6501003);
 		Assert.Equal("2个5级怪兽", Boot.label(next + "mc_tiaojian/txt"));
 		Assert.True(Boot.shown(next + "mc_lock") && !Boot.shown(next + "mc_tiaojian/gou"));
-		foreach (Transform c in Boot.ui(next.TrimEnd('/')).transform) {
-			if (c.name == "prefab/pre_one_fuben_next_fight_jian") Engine.click(c.gameObject);   // the sword, named by makeui
-		}
-		alert(1172);
+		Boot.click(next + "prefab/pre_one_fuben_next_fight_jian");   // the sword, named by makeui
+		Boot.alert(1172);
 	}
 
 	[Fact]
@@ -106,7 +104,7 @@ public class FubenTests
 		Boot.click("Panel_kaibaoxiang/btn_ok");
 		Engine.step();
 		Boot.click(next + "mc_saodang/btn_saodang");
-		alert(1183);
+		Boot.alert(1183);
 	}
 
 	[Fact]
@@ -129,7 +127,7 @@ public class FubenTests
 		for (int i = 0; i < 6; i++) open_box(i);
 		Assert.Equal("+3", Boot.label("Panel_kaibaoxiang/mc_key/txt_key"));
 		Boot.click("Panel_kaibaoxiang/mc_goods/6");
-		alert(1181);
+		Boot.alert(1181);
 		Boot.click("Panel_kaibaoxiang/mc_key");
 		Assert.True(Boot.wait_for(() => Boot.label("Panel_kaibaoxiang/mc_key/txt_key") == "3"));
 		for (int i = 6; i < 9; i++) open_box(i);
@@ -158,7 +156,7 @@ public class FubenTests
 		Assert.Equal("baoxiang3", sprite(map + "baoxiang/qi_anm/baoxiang"));
 		Boot.click("Panel_alert_ok_pic/btn_ok");
 		Boot.click(map + "baoxiang");
-		alert(1135);
+		Boot.alert(1135);
 	}
 
 	[Fact]
@@ -208,14 +206,6 @@ public class FubenTests
 	{
 		Boot.click("Panel_kaibaoxiang/mc_goods/" + i);
 		Assert.True(Boot.wait_for(() => Boot.ui("Panel_kaibaoxiang/mc_icons/icon" + i) != null), "box " + i);
-	}
-
-	static void alert(int code)
-	{
-		Assert.True(Boot.wait_for(() => Boot.shown("Panel_alert")));
-		Assert.Equal(Error_tipInfo.getItem(code).tips, Boot.label("Panel_alert/txt_content"));
-		Boot.click("Panel_alert/btn_ok");
-		Engine.step();
 	}
 
 	static string sprite(string path)

@@ -234,9 +234,7 @@ public class PetsTests
 		Boot.click(food + "btn_2100003");
 		feed(card, "0/60");
 		Assert.Equal("3", Boot.label(card + "name/txt_level"));
-		bool mark = false;
-		foreach (Transform c in Boot.ui(card + "mc_quality").transform) mark |= c.name == "prefab/pre_one_pet_levelup";
-		Assert.True(mark);
+		Assert.NotNull(Boot.ui(card + "mc_quality/prefab/pre_one_pet_levelup"));
 		feed(card, "50/60");
 		feed(card, "60/60");   // 160 exp kept at the 120 of level 3, the player's level
 		Assert.Equal(120, a.pets[4].pet_exp);
