@@ -37,14 +37,24 @@ public static class Boot
 	// boots, makes a guest account past the guide, lets setup change its server state, and enters the main city
 	public static ServerAccount enter_city(Action<ServerAccount> setup = null)
 	{
+		ServerAccount account = enter(a => {
+			a.user.xinshou = guide_done;
+			if (setup != null) setup(a);
+		});
+		Assert.True(wait_for(() => shown("Panel_zhu_jie_mian") && shown("Panel_topui")));
+		return account;
+	}
+
+	// boots, makes a guest account, lets setup change its server state, and enters the game (a new account meets the guide)
+	public static ServerAccount enter(Action<ServerAccount> setup)
+	{
 		start();
 		click("Panel_login/mc_quick/btn_reg_quick");
 		Assert.True(wait_for(() => shown("Panel_login/btn_enter")));
 		ServerAccount account = server.account(LoginProcess.key_id);
-		account.user.xinshou = guide_done;
 		if (setup != null) setup(account);
 		click("Panel_login/btn_enter");
-		Assert.True(wait_for(() => shown("Panel_zhu_jie_mian") && shown("Panel_topui") && ui("Panel_loading_empty") == null));
+		Assert.True(wait_for(() => ui("Panel_loading_empty") == null && ui("Panel_login") == null));
 		Engine.run(1);
 		return account;
 	}

@@ -14,7 +14,7 @@ public class GuideTests
 	public void a_new_account_fights_the_first_battle_and_its_win_shows_the_top_bar_and_the_naming()
 	{
 		UnityEngine.Random.rng = new System.Random(16);
-		ServerAccount a = enter(null);
+		ServerAccount a = Boot.enter(null);
 		Assert.True(Boot.wait_for(() => Boot.shown("Panel_xiao/0_0")));
 		Assert.Equal(config.first_battle_id, FightManager.battleinfo.id);
 		Assert.False(Boot.shown("Panel_topui"));
@@ -41,7 +41,7 @@ public class GuideTests
 	[Fact]
 	public void naming_is_free_ends_its_step_and_the_guide_goes_on_to_the_gacha_button()
 	{
-		ServerAccount a = enter(x => { x.user.xinshou = "0,4005101"; x.user.diamond = 0; });
+		ServerAccount a = Boot.enter(x => { x.user.xinshou = "0,4005101"; x.user.diamond = 0; });
 		Assert.True(Boot.wait_for(() => Boot.shown("Panel_rename/btn_touzi")));
 		Assert.False(Boot.shown("Panel_rename/btn_cancel") || Boot.shown("Panel_rename/txt_need_money"));
 		string name = Boot.label("Panel_rename/txt_name/Label");
@@ -60,7 +60,7 @@ public class GuideTests
 	[Fact]
 	public void the_formation_step_circles_each_pet_then_close_and_the_dungeon_step_the_first_battle_of_the_map()
 	{
-		ServerAccount a = enter(x => { x.user.xinshou = "0,4005101,4005107,4005109"; x.user.zhengxing = "0,0,0,0,0"; });
+		ServerAccount a = Boot.enter(x => { x.user.xinshou = "0,4005101,4005107,4005109"; x.user.zhengxing = "0,0,0,0,0"; });
 		Assert.True(Boot.wait_for(() => Boot.shown(talk)));
 		Assert.Equal(JuqingInfo.getItem(4005110).talk, Boot.label(talk + "/txt_talk"));
 		go_on("Panel_zhu_jie_mian/mc_land/btn_zhengxing");
@@ -83,7 +83,7 @@ public class GuideTests
 	[Fact]
 	public void the_equipment_step_circles_the_pet_button_a_slot_and_in_the_guide_layer_the_equip_button_that_ends_it()
 	{
-		ServerAccount a = enter(x => { x.user.xinshou = "0,4005101,4005107,4005109,4005110,4005130"; x.bag[2200001] = 1; });
+		ServerAccount a = Boot.enter(x => { x.user.xinshou = "0,4005101,4005107,4005109,4005110,4005130"; x.bag[2200001] = 1; });
 		// the guide layer off the UI root's centre: a world position is not one in the guide layer
 		Boot.ui("Panel_yindao").transform.localPosition = new Vector3(0, 100, 0);
 		Assert.True(Boot.wait_for(() => Boot.shown(talk)));
@@ -102,7 +102,7 @@ public class GuideTests
 	[Fact]
 	public void the_gathering_steps_go_from_the_feeding_talk_to_the_entrance_the_bars_the_tools_and_back_home()
 	{
-		ServerAccount a = enter(x => {
+		ServerAccount a = Boot.enter(x => {
 			x.user.xinshou = Boot.guide_done.Replace(",4005117,4005118,4005119", "").Replace(",4005133,4005134", "");
 			x.user.exp = 400;
 		});
@@ -146,7 +146,7 @@ public class GuideTests
 	[Fact]
 	public void a_level_up_step_over_the_task_panel_sends_the_player_home_to_its_button()
 	{
-		enter(x => { x.user.xinshou = Boot.guide_done.Replace(",4005121", ""); x.user.exp = Role_expInfo.getItem(4200307).total - 10; });
+		Boot.enter(x => { x.user.xinshou = Boot.guide_done.Replace(",4005121", ""); x.user.exp = Role_expInfo.getItem(4200307).total - 10; });
 		Assert.False(Boot.shown(talk));
 		Boot.click("Panel_topui/down/mc_btns/renwu");
 		Engine.type(Boot.ui("DebugGM/mc_cmd/txt_item_add"), "3");
@@ -168,7 +168,7 @@ public class GuideTests
 	[Fact]
 	public void a_player_who_quits_mid_guide_goes_on_from_the_first_step_the_server_does_not_hold()
 	{
-		ServerAccount a = enter(null);
+		ServerAccount a = Boot.enter(null);
 		Assert.True(Boot.wait_for(() => Boot.shown("Panel_xiao/0_0")));
 		relogin();
 		Assert.True(Boot.wait_for(() => Boot.shown("Panel_xiao/0_0") && Boot.ui("Panel_rename") == null));
@@ -183,19 +183,6 @@ public class GuideTests
 	// --- helpers ---
 
 	// a brand-new guest account, its server state set by setup, through btn_enter
-	static ServerAccount enter(Action<ServerAccount> setup)
-	{
-		Boot.start();
-		Boot.click("Panel_login/mc_quick/btn_reg_quick");
-		Assert.True(Boot.wait_for(() => Boot.shown("Panel_login/btn_enter")));
-		ServerAccount a = Boot.server.account(LoginProcess.key_id);
-		if (setup != null) setup(a);
-		Boot.click("Panel_login/btn_enter");
-		Assert.True(Boot.wait_for(() => Boot.ui("Panel_loading_empty") == null && Boot.ui("Panel_login") == null));
-		Engine.run(1);
-		return a;
-	}
-
 	// the game again on the same prefs: the saved account logs in by itself
 	static void relogin()
 	{
