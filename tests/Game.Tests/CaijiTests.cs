@@ -188,6 +188,7 @@ public class CaijiTests
 	public void a_whole_round_ends_in_the_result_and_ok_goes_back_to_the_city()
 	{
 		ServerAccount a = entrance();
+		UnityEngine.Random.rng = new System.Random(14);   // a board whose every move finds a chain
 		Caiji c = start();
 		for (int n = 0; n < CaijiManager.small_step; n++) {
 			Engine.drag(chain(c, 2, 3, 4, 5, 6) ?? chain(c, 1, 9, 10));
