@@ -603,6 +603,9 @@ public class Fight : MonoBehaviour
 	//a board with no chain left (after a fall or a throw) is shuffled
 	void fall_finished()
 	{
+		if (FightMath.can_xiao(map, ice_map, dang_map)) {
+			return;
+		}
 		List<IJ> list = new List<IJ>();
 		List<int> types = new List<int>();
 		for (int i = 0; i < 6; i++) {
@@ -612,9 +615,6 @@ public class Fight : MonoBehaviour
 					types.Add(map[i][j]);
 				}
 			}
-		}
-		if (FightMath.can_xiao(map, ice_map, dang_map)) {
-			return;
 		}
 		for (int n = 0; n < 10 && !FightMath.can_xiao(map, ice_map, dang_map); n++) {
 			types = MathUtil.RandomSort(types);
