@@ -1,6 +1,5 @@
 // Gathering (issue 14): the daily farm round, its tools, chest and upgrades (2000, 2002-2008; 2001 is in GameServer.cs).
 using System.Collections.Generic;
-using System.Linq;
 
 public partial class GameServer
 {
@@ -92,9 +91,7 @@ public partial class GameServer
 		ServerAccount a = user(req.user_id);
 		List<int> w = xmlMng.get_bfb_arr_caiji(Caiji.season(a.user.user_level < 20 ? 1 : a.user.user_level / 10));
 		w[0] = 0;
-		int r = random.Next(w.Sum()), k = 0;
-		while (r >= w[k]) r -= w[k++];
-		List<NumGoods> rewards = new List<NumGoods> { new NumGoods { item_id = 2100001 + k, item_num = chest_num } };
+		List<NumGoods> rewards = new List<NumGoods> { new NumGoods { item_id = 2100001 + pick(w), item_num = chest_num } };
 		daily(a).farm_baoxiang++;
 		give(a, rewards);
 		return new cmd_res_2008 { rewards = rewards };

@@ -79,13 +79,10 @@ public partial class GameServer
 		if (!only_pets) {
 			string[] bfb = row.zong_bfb.Split(',');
 			int[] weight = new int[groups.Length];
-			int total = 0;
 			for (int i = 0; i < groups.Length; i++) {
 				weight[i] = groups[i] != "" && (i > 0 || pets) && i < bfb.Length ? int.Parse(bfb[i]) : 0;
-				total += weight[i];
 			}
-			int r = random.Next(total);
-			while (r >= weight[group]) r -= weight[group++];
+			group = pick(weight);
 		}
 		List<NumGoods> pool = goods(groups[group]);
 		NumGoods prize = pool[random.Next(pool.Count)];

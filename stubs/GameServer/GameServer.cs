@@ -401,6 +401,16 @@ public partial class GameServer
 		return new MoneyData { gold = a.user.gold, diamond = a.user.diamond };
 	}
 
+	// an index drawn by the weights
+	static int pick(IList<int> weights)
+	{
+		int total = 0;
+		foreach (int w in weights) total += w;
+		int r = random.Next(total), k = 0;
+		while (r >= weights[k]) r -= weights[k++];
+		return k;
+	}
+
 	// "id,n;id,n" as the tables write a list of goods
 	public static List<NumGoods> goods(string list)
 	{
