@@ -108,6 +108,7 @@ public partial class GameServer
 			limit(bought, vip.chongzhijingying_cishu, 1171);
 			pay(a, price(5001, bought));
 			d.jingying_buy = counted(d.jingying_buy, req.battle_id);
+			d.jingying_sao = string.Join(";", goods(d.jingying_sao).FindAll(g => g.item_id != req.battle_id).ConvertAll(g => g.item_id + "," + g.item_num));
 			break;
 		case 4:
 			limit(d.tili_buy, vip.tili_cishu, 1171);

@@ -50,11 +50,14 @@ public class FubenTests
 	[Fact]
 	public void battle_details_show_the_battle_its_entry_condition_and_the_elite_reset()
 	{
-		Boot.enter_city(a => {
+		ServerAccount account = Boot.enter_city(a => {
 			Boot.server.set_user(a.base_data.id, "stars", chapter1);
 			Boot.server.set_user(a.base_data.id, "stars", "6501001,2;6501002,1");
 			a.user.exp = 4500;
 			a.daily.jingying_sao = "6501001,5";
+			a.user.diamond = 100;
+			a.bag[2400013] = 1;
+			a.daily.vip_daily_reward = 1;
 		});
 		Boot.click("Panel_zhu_jie_mian/build/mc_fuben");
 		Boot.click(top + "mc_hard_or_easy");
@@ -71,6 +74,16 @@ public class FubenTests
 		Boot.alert(1088);
 		Boot.click(next + "mc_saodang/btn_buy");
 		Assert.Equal("花费10钻石重置今日挑战次数？", Boot.label("Panel_alert_pay/txt_content"));
+		Boot.click("Panel_alert_pay/btn_ok");
+		Assert.True(Boot.wait_for(() => Boot.label(next + "mc_saodang/txt_today_free") == "5/5"));
+		Assert.Equal(90, account.user.diamond);
+		Boot.click(next + "mc_saodang/btn_saodang");
+		Assert.True(Boot.wait_for(() => Boot.ui("Panel_kaibaoxiang/mc_goods/8") != null));
+		Assert.Equal("4/5", Boot.label(next + "mc_saodang/txt_today_free"));
+		Boot.click("Panel_kaibaoxiang/btn_ok");
+		Engine.step();
+		Boot.click(next + "mc_saodang/btn_buy");
+		Assert.Equal("花费20钻石重置今日挑战次数？", Boot.label("Panel_alert_pay/txt_content"));
 		Boot.click("Panel_alert_pay/btn_cancel");
 
 		Boot.click("Panel_fuben_next/mc_top/btn_back");
