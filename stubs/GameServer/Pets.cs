@@ -129,6 +129,7 @@ public partial class GameServer
 		take(a, UserInfoManager.gold_id, Skill_xiaohaoInfo.getItem(3000 + p.skill_level).jinbi_xiaohao, 1150);
 		take(a, config.skill_book_id, 1, err_refused);
 		p.skill_level++;
+		a.user.zhanli += UserInfoManager.get_zhanli_from_pet(p.pet_id);
 		return new cmd_res_8001 { money_data = money(a), petdata = p };
 	}
 

@@ -311,6 +311,7 @@ public class PetsTests
 	{
 		ServerAccount a = Boot.enter_city(x => { x.bag[2300001] = 2; x.user.gold = 300; x.pets[0].pet_level = 2; wear(x.pets[1], 5, 0, 0, 0, 0); x.pets[1].skill_level = 4; });
 		const string jn = "Panel_pet_info/mc_skill/pet_jn/";
+		int zhanli = a.user.zhanli;
 		open_detail(4600001);
 		Boot.click(info + "btn_skill");
 		Assert.Equal("对敌人造成150%攻击力+20点伤害", Boot.label(jn + "txt_jnmiaoshu"));
@@ -322,6 +323,8 @@ public class PetsTests
 		Assert.Equal("对敌人造成155%攻击力+25点伤害", Boot.label(jn + "txt_jnmiaoshu"));
 		Assert.Equal("1/1", Boot.label(jn + "txt_remain"));
 		Assert.Equal(2, a.pets[0].skill_level);
+		Assert.Equal(zhanli + UserInfoManager.get_zhanli_from_pet(4600001), a.user.zhanli);
+		Assert.Equal(a.user.zhanli, UserInfoManager.base_info.zhanli);
 		Assert.Equal(200, a.user.gold);
 		Assert.Equal(1, Boot.server.have(a, 2300001));
 		Boot.click(jn + "btn_update");
