@@ -8,7 +8,7 @@ public class MainCityTests
 	[Fact]
 	public void home_page_walks_the_pets_hides_them_under_panels_and_comes_back()
 	{
-		Boot.enter_city(a => a.user.exp = 600);
+		ServerAccount account = Boot.enter_city(a => { a.user.exp = 600; a.daily.farm = 2; });
 		Assert.Equal(5, Boot.ui("Panel_pet_walkout").transform.childCount);
 		Boot.click("Panel_topui/top/Panel_icon/btn_qiandao");
 		Engine.step();
@@ -19,12 +19,25 @@ public class MainCityTests
 		Boot.click("Panel_zhu_jie_mian/mc_land/btn_zhengxing");
 		Boot.click("Panel_zhu_jie_mian/build/mc_fuben");
 		Assert.True(Boot.ui("Panel_zhengxing") != null && Boot.ui("Panel_fuben") != null);
-		Boot.click("Panel_zhu_jie_mian/build/mc_caiji");
-		Engine.step();
-		Assert.True(Boot.ui("Panel_caiji") != null && Boot.ui("Panel_zhu_jie_mian") == null && Boot.ui("Panel_pet_walkout") == null);
+		// the gathering building opens the entrance, whose round counts a try; none left, it is refused
+		Assert.Equal("1/3", caiji_entrance());
+		Boot.click("Panel_caiji_start/mc_bottom/mc/btn_caiji");
+		Assert.True(Boot.wait_for(() => Boot.ui("Panel_caiji") != null && Boot.ui("Panel_zhu_jie_mian") == null && Boot.ui("Panel_pet_walkout") == null));
+		Assert.True(Boot.wait_for(() => account.daily.farm == 3 && DailyManager.get_farm_num() == 3));
 		CaijiManager.click_quit();
 		Engine.step();
 		Assert.True(Boot.shown("Panel_zhu_jie_mian") && Boot.shown("Panel_pet_walkout/pet_5") && Boot.shown("Panel_topui"));
+		Assert.Equal("0/3", caiji_entrance());
+		Boot.click("Panel_caiji_start/mc_bottom/mc/btn_caiji");
+		Boot.alert(1084);
+		Assert.Null(Boot.ui("Panel_caiji"));
+	}
+
+	static string caiji_entrance()
+	{
+		Boot.click("Panel_zhu_jie_mian/build/mc_caiji");
+		Assert.True(Boot.wait_for(() => Boot.label("Panel_caiji_start/mc_bottom/mc/txt_cooldown") != null));
+		return Boot.label("Panel_caiji_start/mc_bottom/mc/txt_today_remain");
 	}
 
 	[Fact]

@@ -54,10 +54,9 @@ public class ZhuCheng : MonoBehaviour
 	void click_caiji (GameObject go)
 	{
 		print ("click_caiji");
-		ZhuchengManager.destroy ();
+		ModuleManager.loadModule ("panel/Panel_caiji_start");
 		
 		
-		CaijiManager.init();
 		
 	}
 	
