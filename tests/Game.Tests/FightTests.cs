@@ -11,6 +11,7 @@ public class FightTests
 {
 	const string toplan = "Panel_pets/mc_top/toplan/";
 	const string pets = "Panel_pets/mc_bottom/mc_pets/";
+	const string lose = "Panel_fight_result_lose/mc_center/";
 
 	[Fact]
 	public void the_sword_takes_stamina_and_brings_the_board_and_both_teams_in()
@@ -181,6 +182,39 @@ public class FightTests
 		Boot.click("Panel_fight_result_lose/mc_center/btn_again");
 		Assert.True(Boot.wait_for(() => Boot.shown("Panel_xiao/0_0") && !Boot.shown("Panel_fight_result_lose")));
 		Assert.Equal(tili - 6, a.user.tili);
+	}
+
+	[Fact]
+	public void a_battle_lost_by_hp_revives_once_for_diamonds_with_half_the_teams_hp_and_the_board_back()
+	{
+		// one level-1 pet against the first gold trial's level-15 enemies
+		ServerAccount a = enter(6510101, s => { fire_only(s); s.user.exp = 12000; s.bag[GameServer.trial_key] = 1; s.daily.vip_daily_reward = 1; s.user.diamond = 50; });
+		FightPets team = Boot.ui("Panel_pets").GetComponent<FightPets>();
+		for (int k = 0; k < 15 && !Boot.shown("Panel_fight_result_lose"); k++) play(weak_chain());
+		Assert.True(Boot.wait_for(() => Boot.shown(lose + "btn_live")));
+		Assert.True(team.my_hp <= 0);
+		Boot.click(lose + "btn_live");
+		Assert.Equal(Error_tipInfo.getItem(1087).tips, Boot.label("Panel_alert_pay/txt_content"));
+		Boot.click("Panel_alert_pay/btn_cancel");
+		Engine.type(Boot.ui("DebugGM/mc_cmd/txt_item_add"), "1");
+		Engine.type(Boot.ui("DebugGM/mc_cmd/txt_item_num"), "50");
+		Boot.click("DebugGM/mc_cmd/btn_add_item");
+		Assert.True(Boot.wait_for(() => UserInfoManager.base_info.diamond == 100));
+		Boot.click(lose + "btn_live");
+		Assert.True(Boot.wait_for(() => Boot.ui("Panel_fight_result_lose") == null));
+		Assert.Equal(20, a.user.diamond);
+		Assert.Equal(team.my_max_hp / 2, team.my_hp);
+		Assert.True(Boot.wait_for(() => Boot.ui(pets + "mc_my/pre_one_pet0") != null));
+		string left = steps();
+		play(weak_chain());
+		Assert.Equal(int.Parse(left) - 1, int.Parse(steps()));
+		// lost again (its steps run out): no second revive
+		play_out();
+		Boot.click("Panel_buy_step/btn_cancel");
+		Assert.True(Boot.wait_for(() => Boot.shown(lose + "btn_live")));
+		Boot.click(lose + "btn_live");
+		Boot.alert(1158);
+		Assert.Equal(20, a.user.diamond);
 	}
 
 	[Fact]

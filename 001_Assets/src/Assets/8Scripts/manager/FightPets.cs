@@ -267,6 +267,7 @@ public class FightPets : MonoBehaviour
         {
             if (UserInfoManager.zhengxing_arr[i] != 0)
             {
+                if (mc_my.Find(pre_one_pet + i) == null) { chuzhan_new_pet(UserInfoManager.zhengxing_arr[i], i); continue; }
                 GameObject pet = mc_my.Find(pre_one_pet + i).gameObject;
                 PetAction due = (PetAction)pet.GetComponent("PetAction");
                 due.pet_walk((int)pets_pos[i].x);

@@ -21,6 +21,7 @@ public class FightResultLose: MonoBehaviour
 		
 		UIEventListener.Get(mc_center.Find("btn_ok").gameObject).onClick = click_ok;
 		UIEventListener.Get(mc_center.Find("btn_again").gameObject).onClick = click_again;
+		UIEventListener.Get(mc_center.Find("btn_live").gameObject).onClick = click_live;
 		
 		
 		
