@@ -1,5 +1,5 @@
 // Stand-in for the game's server, trials and the world boss (issue 13): one boss for the whole server each day (6001
-// the panel, 6002 a fight's damage, 6003 its state), its ranking rewards by mail (Boss_paimingInfo 601+rank), and
+// the panel, 6002 a fight's damage, 6003 its state), its ranking rewards by mail (a YoujianInfo row a rank), and
 // the keys and daily tries that 3001 takes for a trial or the boss battle.
 using System;
 using System.Collections.Generic;
@@ -16,9 +16,17 @@ public partial class GameServer
 	bool boss_rewarded;
 
 	// today's boss: its HP the hp of its battle's formation (each pet at its level), its window from boss_from/boss_to.
-	// Once over (killed, or past its window) each ranked player gets the rank's rewards by mail, once.
+	// Once over (killed, or past its window; before a new day's boss) each ranked player gets the mail of the rank's
+	// rewards (YoujianInfo 8050601 + rank - 1), once.
 	BossData boss_now()
 	{
+		if (boss != null && !boss_rewarded && (boss.hp <= 0 || now() > boss.boss_end_time)) {
+			boss_rewarded = true;
+			for (int i = 0; i < boss_ranking.Count && Boss_paimingInfo.getItem(601 + i) != null; i++) {
+				send_mail(user(boss_ranking[i].user_id), boss_mail + i);
+				boss_ranking[i].is_get = 1;
+			}
+		}
 		if (boss == null || boss_day != day()) {
 			long midnight = now() - (now() + 8 * 3600) % 86400;
 			int hp = 0;
@@ -30,14 +38,6 @@ public partial class GameServer
 			boss_ranking.Clear();
 			boss_killer = null;
 			boss_rewarded = false;
-		}
-		if (!boss_rewarded && (boss.hp <= 0 || now() > boss.boss_end_time)) {
-			boss_rewarded = true;
-			for (int i = 0; i < boss_ranking.Count && Boss_paimingInfo.getItem(601 + i) != null; i++) {
-				Boss_paimingInfo r = Boss_paimingInfo.getItem(601 + i);
-				send_mail(user(boss_ranking[i].user_id), boss_mail, "1," + r.zuanshi + ";2," + r.jinbi + (r.item == "" ? "" : ";" + r.item));
-				boss_ranking[i].is_get = 1;
-			}
 		}
 		return boss;
 	}

@@ -447,12 +447,12 @@ public partial class GameServer
 	}
 
 	// a mail into the account's box from its YoujianInfo row (the gift code, the boss ranking); claimed with 1023
-	public MailData send_mail(ServerAccount a, int youjian_id, string reward = null)
+	public MailData send_mail(ServerAccount a, int youjian_id)
 	{
 		YoujianInfo row = YoujianInfo.getItem(youjian_id);
 		MailData m = new MailData { id = a.mails.Count == 0 ? 1 : a.mails[a.mails.Count - 1].id + 1, mail_id = youjian_id,
 			mail_time = (int)now(), title = row.title, sender = row.sender, content = row.content,
-			reward = reward ?? row.reward, mail_type = row.mail_type };
+			reward = row.reward, mail_type = row.mail_type };
 		a.mails.Add(m);
 		return m;
 	}

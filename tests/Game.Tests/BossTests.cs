@@ -138,7 +138,6 @@ public class BossTests
 		Assert.Equal(a.base_data.id, Boot.server.boss_killer.user_id);
 		Assert.True(Boot.wait_for(() => Boot.shown("Panel_fight_result_win")));
 		Assert.True(Boot.wait_for(() => a.user.exp == 100));
-		Assert.Equal("1,200;2,20000;2300001,2", a.mails[a.mails.Count - 1].reward);
 		Assert.Equal("1,300;2,30000;2300001,3", rival.mails[rival.mails.Count - 1].reward);
 		Engine.run(3);
 		Boot.click("Panel_fight_result_win/mc_center/btn_ok");
@@ -147,6 +146,20 @@ public class BossTests
 		Assert.True(Boot.wait_for(() => Boot.ui(rows + "1") != null));
 		Assert.Equal("我的排名:2", Boot.label(bottom + "txt_paiming"));
 		Assert.False(Boot.ui(bottom + "mc_jian").transform.GetChild(0).gameObject.activeSelf);
+
+		// the second rank's rewards, claimed from the mail
+		int diamond = a.user.diamond, gold = a.user.gold, books = Boot.server.have(a, 2300001), mail = a.mails[a.mails.Count - 1].id;
+		Boot.click("Panel_gongneng/mail");
+		Assert.True(Boot.wait_for(() => Boot.ui("Panel_mail/mc_bottom/mc/Panel_goods/" + mail) != null));
+		Boot.click("Panel_mail/mc_bottom/mc/Panel_goods/" + mail);
+		Engine.step();
+		Assert.Equal("恶魔战排名奖励", Boot.label("Panel_mail_content/txt_title"));
+		Assert.Equal(3, Boot.ui("Panel_mail_content/icons").transform.childCount);
+		Boot.click("Panel_mail_content/btn_ok");
+		Assert.True(Boot.wait_for(() => Boot.shown("Panel_alert_ok_pic")));
+		Assert.Equal(new[] { diamond + 200, gold + 20000, books + 2 }, new[] { a.user.diamond, a.user.gold, Boot.server.have(a, 2300001) });
+		Assert.Equal(gold + 20000 + "", Boot.label("Panel_topui/top/txt_jinbi"));
+		Assert.DoesNotContain(a.mails, m => m.id == mail);
 	}
 
 	[Fact]
@@ -201,7 +214,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void the_server_limits_trial_tries_and_boss_entries_and_rewards_a_boss_that_outlived_its_window()
+	public void the_server_limits_trial_tries_and_boss_entries_and_mails_the_rewards_of_a_boss_that_outlived_its_window_before_the_next()
 	{
 		Boot.start();
 		new_boss(-600, 3600);
@@ -214,11 +227,19 @@ public class BossTests
 		Assert.Contains("\"error\":1175", enter(6520001));
 		a.bag[GameServer.boss_key] = 1;
 		damage(a, 100);
-		Boot.server.boss.boss_end_time = (int)Boot.server.now() - 1;
-		Assert.Contains("\"error\":1082", enter(6520001));
-		Assert.Equal(1, a.bag[GameServer.boss_key]);
-		Boot.server.command("{\"cmdid\":6003,\"user_id\":" + a.base_data.id + "}");
-		Assert.Equal("1,300;2,30000;2300001,3", Assert.Single(a.mails).reward);
+		try {
+			// no request until the next day: its boss comes after the old one's rewards are mailed
+			Boot.server.time_shift = 86400;
+			Boot.server.command("{\"cmdid\":6003,\"user_id\":" + a.base_data.id + "}");
+			Assert.Equal("1,300;2,30000;2300001,3", Assert.Single(a.mails).reward);
+			Assert.Empty(Boot.server.boss_ranking);
+			Boot.server.boss.boss_end_time = (int)Boot.server.now() - 1;
+			Assert.Contains("\"error\":1082", enter(6520001));
+			Assert.Equal(1, a.bag[GameServer.boss_key]);
+		}
+		finally {
+			Boot.server.time_shift = 0;
+		}
 	}
 
 	// the boss's panel, today's boss open since 10 minutes, for an account with a key and the VIP gift taken
