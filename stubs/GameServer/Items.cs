@@ -108,7 +108,7 @@ public partial class GameServer
 			limit(bought, vip.chongzhijingying_cishu, 1171);
 			pay(a, price(5001, bought));
 			d.jingying_buy = counted(d.jingying_buy, req.battle_id);
-			d.jingying_sao = string.Join(";", goods(d.jingying_sao).FindAll(g => g.item_id != req.battle_id).ConvertAll(g => g.item_id + "," + g.item_num));
+			d.jingying_sao = counters(goods(d.jingying_sao).FindAll(g => g.item_id != req.battle_id));
 			break;
 		case 4:
 			limit(d.tili_buy, vip.tili_cishu, 1171);
@@ -162,8 +162,8 @@ public partial class GameServer
 		return int.Parse(arr[Math.Min(n, arr.Length - 1)]);
 	}
 
-	// the daily "id,n;id,n" counters (item_buy, jingying_buy, jingying_sao, shilian): the count of one id, and the list
-	// with it one higher
+	// the daily "id,n;id,n" counters (item_buy, jingying_buy, jingying_sao, shilian): the count of one id, the list
+	// with it one higher, and a list written back
 	static int count(string list, int id)
 	{
 		foreach (NumGoods g in goods(list)) {
@@ -178,6 +178,11 @@ public partial class GameServer
 		NumGoods one = all.Find(g => g.item_id == id);
 		if (one == null) all.Add(one = new NumGoods { item_id = id });
 		one.item_num++;
+		return counters(all);
+	}
+
+	static string counters(List<NumGoods> all)
+	{
 		return string.Join(";", all.ConvertAll(g => g.item_id + "," + g.item_num));
 	}
 }
