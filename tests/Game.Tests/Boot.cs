@@ -108,6 +108,14 @@ public static class Boot
 		Engine.step();
 	}
 
+	// items or money through the game's GM panel, as a player types them in (1 diamonds, 2 gold, 3 exp, 4 stamina)
+	public static void gm_add_item(int item_id, int num)
+	{
+		Engine.type(ui("DebugGM/mc_cmd/txt_item_add"), item_id + "");
+		Engine.type(ui("DebugGM/mc_cmd/txt_item_num"), num + "");
+		click("DebugGM/mc_cmd/btn_add_item");
+	}
+
 	public static bool wait_for(Func<bool> cond, float seconds = 10)
 	{
 		return Engine.run_until(cond, seconds);

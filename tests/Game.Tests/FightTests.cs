@@ -196,9 +196,7 @@ public class FightTests
 		Boot.click(lose + "btn_live");
 		Assert.Equal(Error_tipInfo.getItem(1087).tips, Boot.label("Panel_alert_pay/txt_content"));
 		Boot.click("Panel_alert_pay/btn_cancel");
-		Engine.type(Boot.ui("DebugGM/mc_cmd/txt_item_add"), "1");
-		Engine.type(Boot.ui("DebugGM/mc_cmd/txt_item_num"), "50");
-		Boot.click("DebugGM/mc_cmd/btn_add_item");
+		Boot.gm_add_item(1, 50);
 		Assert.True(Boot.wait_for(() => UserInfoManager.base_info.diamond == 100));
 		Boot.click(lose + "btn_live");
 		Assert.True(Boot.wait_for(() => Boot.ui("Panel_fight_result_lose") == null));

@@ -149,9 +149,7 @@ public class GuideTests
 		Boot.enter(x => { x.user.xinshou = Boot.guide_done.Replace(",4005121", ""); x.user.exp = Role_expInfo.getItem(4200307).total - 10; });
 		Assert.False(Boot.shown(talk));
 		Boot.click("Panel_topui/down/mc_btns/renwu");
-		Engine.type(Boot.ui("DebugGM/mc_cmd/txt_item_add"), "3");
-		Engine.type(Boot.ui("DebugGM/mc_cmd/txt_item_num"), "10");
-		Boot.click("DebugGM/mc_cmd/btn_add_item");
+		Boot.gm_add_item(3, 10);
 		Assert.True(Boot.wait_for(() => Boot.ui("Panel_levelup") != null));
 		Engine.step();
 		Boot.click("Panel_levelup/alpha");

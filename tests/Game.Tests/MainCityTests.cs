@@ -96,9 +96,7 @@ public class MainCityTests
 	public void gm_exp_over_a_level_shows_the_level_up_panel()
 	{
 		ServerAccount account = Boot.enter_city(a => a.user.exp = 50);
-		gm("txt_item_add", "3");
-		gm("txt_item_num", "60");
-		Boot.click("DebugGM/mc_cmd/btn_add_item");
+		Boot.gm_add_item(3, 60);
 		Assert.True(Boot.wait_for(() => Boot.ui("Panel_levelup") != null));
 		Engine.step();
 		Assert.Equal(new[] { "1", "2", "61", "61", "61", "62" }, new[] { "mc_1/txt_prev", "mc_1/txt_next", "mc_2/txt_prev",
@@ -275,12 +273,8 @@ public class MainCityTests
 	public void gm_panel_adds_items_money_and_pets_and_opens_panels()
 	{
 		ServerAccount account = Boot.enter_city(a => a.user.zhengxing = "4600001,0,0,0,0");
-		gm("txt_item_add", "2100006");
-		gm("txt_item_num", "2");
-		Boot.click("DebugGM/mc_cmd/btn_add_item");
-		gm("txt_item_add", "1");
-		gm("txt_item_num", "50");
-		Boot.click("DebugGM/mc_cmd/btn_add_item");
+		Boot.gm_add_item(2100006, 2);
+		Boot.gm_add_item(1, 50);
 		Assert.True(Boot.wait_for(() => Boot.label("Panel_topui/top/txt_zuanshi") == "150" && BagManager.get_item_num(2100006) == 2));
 		Assert.Equal(2, account.bag[2100006]);
 		gm("txt_pet_add", "7");
